@@ -495,6 +495,7 @@ namespace Display2DControls
 
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             if (m_UseBitmaps == true)
             {
                 CreateNewBitmaps();
@@ -1222,7 +1223,7 @@ namespace Display2DControls
                 IVectorAxis tea = null;
                 foreach (ICurveDisplayInterface cdi in m_CurveList)
                 {
-                    cdi.DataVector.GetAxisByType(DimensionTypes.VALUE, ref tea);
+                    cdi.DataVector.GetAxisByType(DimensionTypes.VALUE, out tea);
                     if (tea.AxisUnit == (int)yAxisType)
                     {
                         if (sameScale == true)
@@ -3791,7 +3792,7 @@ namespace Display2DControls
                         // Default type.
                         AxisTypes dataType = AxisTypes.UNKNOWN;
                         IVectorAxis va = null;
-                        dui.DataVector.GetAxisByType(DimensionTypes.VALUE, ref va);
+                        dui.DataVector.GetAxisByType(DimensionTypes.VALUE, out va);
                         if (va != null)
                         {
                             dataType = (AxisTypes)va.AxisUnit;

@@ -101,8 +101,8 @@ namespace Display2DControls
 			IVectorAxis XAxis = null;
 			IVectorAxis YAxis = null;
 	
-			NewVector.GetAxisByType(DimensionTypes.XAxis, ref XAxis);
-			NewVector.GetAxisByType(DimensionTypes.YAxis, ref YAxis);
+			NewVector.GetAxisByType(DimensionTypes.XAxis, out XAxis);
+			NewVector.GetAxisByType(DimensionTypes.YAxis, out YAxis);
 
 			if(XAxis != null && YAxis != null 
 				&& XAxis.ImplicitData == false && YAxis.ImplicitData == false)
@@ -320,6 +320,8 @@ namespace Display2DControls
 				
 			}
 			
+			double TempLeftValue;
+			double TempRightValue;
 			double TempTopValue;
 			double TempBottomValue;
 			
@@ -328,7 +330,7 @@ namespace Display2DControls
 
 			foreach(IMetaDataControl MetaControl in m_MetaControlList)
 			{
-				if(MetaControl.MetaLimitsInRange(m_LeftValue, m_RightValue, ref TempTopValue, ref TempBottomValue))
+				if(MetaControl.MetaLimitsInRange(m_LeftValue, m_RightValue, out TempLeftValue, out TempRightValue, out TempTopValue, out TempBottomValue))
 				{
 					if(TempTopValue > TopValue)
 						TopValue = TempTopValue;
@@ -504,7 +506,7 @@ namespace Display2DControls
 			YHigh = 0.0;
 			foreach(IMetaDataControl MetaControl in m_MetaControlList)
 			{
-				MetaControl.MetaLimits(ref XLow, ref XHigh, ref YLow, ref YHigh);
+				MetaControl.MetaLimits(out XLow, out XHigh, out YLow, out YHigh);
 
 				if(YHigh > TopValue)
 					TopValue = YHigh;
@@ -626,8 +628,8 @@ namespace Display2DControls
 			set
 			{
 				m_DataVector = value;
-				m_DataVector.GetAxisByType(DataVectorInterfaces.DimensionTypes.XAxis, ref m_XSample);
-				m_DataVector.GetAxisByType(DataVectorInterfaces.DimensionTypes.YAxis, ref m_YSample); 
+				m_DataVector.GetAxisByType(DataVectorInterfaces.DimensionTypes.XAxis, out m_XSample);
+				m_DataVector.GetAxisByType(DataVectorInterfaces.DimensionTypes.YAxis, out m_YSample); 
 				m_PeaksUp = m_YSample.PeaksUp;
 				m_XSample.CalculateMinMax();
 				m_LeftValue = m_XSample.MaxValue;

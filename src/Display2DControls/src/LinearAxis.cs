@@ -747,7 +747,7 @@ namespace Display2DControls
 						if(isFirstInc || bLV01)
 						{
 							sValue = (float)(tI + m_LabelInterval * yScale);
-							BasicMathTools.ModF(sValue, ref useTInc);
+							BasicMathTools.ModF(sValue, out useTInc);
 							sValue = (float)useTInc;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							isFirstInc=false;
@@ -756,7 +756,7 @@ namespace Display2DControls
 						}
 						else
 						{
-                            sValue = (float)BasicMathTools.ModF(sValue, ref useTInc);
+                            sValue = (float)BasicMathTools.ModF(sValue, out useTInc);
 							if(isNegativeValue)
 								sValue *= -1;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,m_ActSigDigits);
@@ -768,7 +768,7 @@ namespace Display2DControls
 						if(tI.CompareTo((float)m_LastLabel)==0)
 						{
 							sValue = (float)(tI - m_LabelInterval * yScale);
-							BasicMathTools.ModF(sValue, ref useTInc);
+							BasicMathTools.ModF(sValue, out useTInc);
 							sValue = (float)useTInc;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							trimLabel = false;
@@ -776,7 +776,7 @@ namespace Display2DControls
 						}
 						else
 						{
-							sValue = (float)BasicMathTools.ModF(sValue, ref useTInc);
+							sValue = (float)BasicMathTools.ModF(sValue, out useTInc);
 							if(isNegativeValue)
 								sValue *= -1;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,m_ActSigDigits);
@@ -1132,7 +1132,7 @@ namespace Display2DControls
 						if(isFirstInc)
 						{
 							sValue = (float)(tI + m_LabelInterval * yScale);
-							BasicMathTools.ModF(sValue, ref useTInc);
+							BasicMathTools.ModF(sValue, out useTInc);
 							sValue = (float)useTInc;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							isFirstInc=false;
@@ -1141,7 +1141,7 @@ namespace Display2DControls
 						}
 						else
 						{
-							sValue = (float)BasicMathTools.ModF(sValue, ref useTInc);
+							sValue = (float)BasicMathTools.ModF(sValue, out useTInc);
 							if(isNegativeValue)
 								sValue *= -1;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,m_ActSigDigits);
@@ -1153,7 +1153,7 @@ namespace Display2DControls
 						if(tI.CompareTo((float)m_LastLabel)==0)
 						{
 							sValue = (float)(tI - m_LabelInterval * yScale);
-							BasicMathTools.ModF(sValue, ref useTInc);
+							BasicMathTools.ModF(sValue, out useTInc);
 							sValue = (float)useTInc;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							trimLabel = false;
@@ -1161,7 +1161,7 @@ namespace Display2DControls
 						}
 						else
 						{
-							sValue = (float)BasicMathTools.ModF(sValue, ref useTInc);
+							sValue = (float)BasicMathTools.ModF(sValue, out useTInc);
 							if(isNegativeValue)
 								sValue *= -1;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,m_ActSigDigits);
@@ -1438,8 +1438,8 @@ namespace Display2DControls
 			didBoundaryCheck = false;
 			if(Math.Abs(tI - g) < 1.0f)
 			{
-				tIFrac = (float)BasicMathTools.ModF(tI, ref tIWhole); 
-				BasicMathTools.ModF(g, ref gWhole);
+				tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
+				BasicMathTools.ModF(g, out gWhole);
 				didBoundaryCheck = true;
 			}
 			else
@@ -1475,8 +1475,8 @@ namespace Display2DControls
 						break;
 					if(didBoundaryCheck)
 					{
-						tIFrac = (float)BasicMathTools.ModF(tI, ref tIWhole); 
-						BasicMathTools.ModF(g, ref gWhole);
+						tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
+						BasicMathTools.ModF(g, out gWhole);
 					}
 					else
 					{
@@ -1494,8 +1494,8 @@ namespace Display2DControls
 			tI = (float)m_FirstLabel;
 			if(Math.Abs(tI - yEnd) < 1.0f)
 			{
-				tIFrac = (float)BasicMathTools.ModF(tI, ref tIWhole); 
-				yEndFrac = (float)BasicMathTools.ModF(yEnd, ref yEndWhole);
+				tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
+				yEndFrac = (float)BasicMathTools.ModF(yEnd, out yEndWhole);
 				didBoundaryCheck = true;
 			}
 			else
@@ -1564,14 +1564,14 @@ namespace Display2DControls
 						if(isFirstInc)
 						{
 							value2 = (float)(tI + m_LabelInterval * yScale);
-							BasicMathTools.ModF(value2, ref tmp22Double);
+							BasicMathTools.ModF(value2, out tmp22Double);
 							value2 = (float)tmp22Double;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							isFirstInc=false;
 						}
 						else
 						{
-							value2 = (float)BasicMathTools.ModF(value2, ref tmp22Double);
+							value2 = (float)BasicMathTools.ModF(value2, out tmp22Double);
 							if(flagNegValue)
 							{	
 								value2 *= -1;
@@ -1584,7 +1584,7 @@ namespace Display2DControls
 					{
 						if(Math.Abs(tI - m_LastLabel) < 1.0f)
 						{
-							lastLabelFrac = (float)BasicMathTools.ModF(m_LastLabel, ref lastLabelWhole);
+							lastLabelFrac = (float)BasicMathTools.ModF(m_LastLabel, out lastLabelWhole);
 						}
 						else
 						{
@@ -1593,13 +1593,13 @@ namespace Display2DControls
 						if(tIFrac.CompareTo(lastLabelFrac)==0)
 						{
 							value2 = (float)(tI - m_LabelInterval * yScale);
-							BasicMathTools.ModF(value2, ref tmp22Double);
+							BasicMathTools.ModF(value2, out tmp22Double);
 							value2 = (float)tmp22Double;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 						}
 						else
 						{
-							value2 = (float)BasicMathTools.ModF(value2, ref tmp22Double);
+							value2 = (float)BasicMathTools.ModF(value2, out tmp22Double);
 							if(flagNegValue)
 							{
 								value2 *= -1;
@@ -1696,8 +1696,8 @@ namespace Display2DControls
 				isZero = false;
 				if(didBoundaryCheck)
 				{
-					tIFrac = (float)BasicMathTools.ModF(tI, ref tIWhole); 
-					yEndFrac = (float)BasicMathTools.ModF(yEnd, ref yEndWhole);
+					tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
+					yEndFrac = (float)BasicMathTools.ModF(yEnd, out yEndWhole);
 				}
 				else
 				{
@@ -1812,7 +1812,7 @@ namespace Display2DControls
 				if(WholeDigits < 0)
 					signum = -1;
 			}
-			sigDigits = (float)Math.Abs(BasicMathTools.ModF(WholeDigits, ref tmpDiv));
+			sigDigits = (float)Math.Abs(BasicMathTools.ModF(WholeDigits, out tmpDiv));
 			residue = (float)tmpDiv;
 			residue = Math.Abs(residue);
 			allowableMaximum = 1;
@@ -1844,12 +1844,12 @@ namespace Display2DControls
 				lValue1 = 1;
 			}
 			float ratio = lowval / lValue1;
-			realWholeDigits = (float)BasicMathTools.ModF(ratio, ref anint);
+			realWholeDigits = (float)BasicMathTools.ModF(ratio, out anint);
 			WholeDigits = (1 - realWholeDigits) * lValue1 + lowval;
 			if(ratio - lValue1 < lowval && WholeDigits + lValue1 > startval)
 			{
 				lValue1 /= 2;
-				realWholeDigits = (float)BasicMathTools.ModF((double)(lowval / lValue1), ref anint);
+				realWholeDigits = (float)BasicMathTools.ModF((double)(lowval / lValue1), out anint);
 				WholeDigits = (1 - realWholeDigits) * lValue1 + lowval;
 			}
 			if(WholeDigits.CompareTo(lValue1) == 0)
@@ -1858,15 +1858,15 @@ namespace Display2DControls
 				valuef = WholeDigits - lValue1;
 			if(Math.Abs(valuef - lowval) < 1.0f && valuef.CompareTo(lowval) != 0)
 			{
-				valuefFrac = (float)BasicMathTools.ModF(valuef, ref valuefWhole);
-				lowvalFrac = (float)BasicMathTools.ModF(lowval, ref lowvalWhole);
+				valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);
+				lowvalFrac = (float)BasicMathTools.ModF(lowval, out lowvalWhole);
 				j = 0;
 				while(valuefFrac.CompareTo(lowvalFrac)==0 || valuef > lowval)
 				{
 					WholeDigits = valuef;
 					valuef = WholeDigits - lValue1;
-					valuefFrac = (float)BasicMathTools.ModF(valuef, ref valuefWhole);
-					lowvalFrac = (float)BasicMathTools.ModF(lowval, ref lowvalWhole);
+					valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);
+					lowvalFrac = (float)BasicMathTools.ModF(lowval, out lowvalWhole);
 					if(j++ >= Int16.MaxValue)
 						break;
 				}
@@ -1898,13 +1898,13 @@ namespace Display2DControls
 			valuef = (float)m_FirstLabel;
 			if(Math.Abs(valuef - startval) < 1.0f)
 			{
-				valuefFrac = (float)BasicMathTools.ModF(valuef, ref valuefWhole);  
-				startvalFrac = (float)BasicMathTools.ModF(startval, ref startvalWhole);
+				valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);  
+				startvalFrac = (float)BasicMathTools.ModF(startval, out startvalWhole);
 				j = 0;
 				while(valuefFrac.CompareTo(startvalFrac)==0 || valuef < startval)
 				{
 					valuef += (float)m_LabelInterval;
-					valuefFrac = (float)BasicMathTools.ModF(valuef, ref valuefWhole);
+					valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);
 
 					if(j++ >= Int16.MaxValue)
 						break;
@@ -1974,7 +1974,7 @@ namespace Display2DControls
 			}
 			m_MantissaOnly = false;
 			m_Exponent = 0;
-			BasicMathTools.ModF(shorVar1, ref yValue);
+			BasicMathTools.ModF(shorVar1, out yValue);
 			yValf = (float)yValue;
 			if((m_LabelInterval < 1) && (int)yValf!=0 && yValf > yValueNeg) 
 			{
@@ -2123,7 +2123,7 @@ namespace Display2DControls
 			else WholeDigits = 0;
 			if (WholeDigits < 0)
 				signum = -1;
-			sigDigits = (float)Math.Abs(BasicMathTools.ModF(WholeDigits, ref tmpDiv));
+			sigDigits = (float)Math.Abs(BasicMathTools.ModF(WholeDigits, out tmpDiv));
 			residue = (float)tmpDiv;
 			residue = Math.Abs(residue);
 			allowableMaximum = 1;
@@ -2150,7 +2150,7 @@ namespace Display2DControls
 					lValue1 = (float)Math.Exp(signum * (residue + nice[count+1]) * Math.Log(10));
 			}
 
-			realWholeDigits = (float)BasicMathTools.ModF((double)(lowval/ lValue1), ref anint); 
+			realWholeDigits = (float)BasicMathTools.ModF((double)(lowval/ lValue1), out anint); 
 			WholeDigits = (1 - realWholeDigits) * lValue1 + lowval;
 			valuef = WholeDigits-lValue1;
 			while(valuef.CompareTo(lowval)==0 || valuef > lowval)
@@ -2229,7 +2229,7 @@ namespace Display2DControls
 			}
 			m_MantissaOnly = false;
 			m_Exponent = 0;
-			BasicMathTools.ModF(shorVar1, ref yValue);
+			BasicMathTools.ModF(shorVar1, out yValue);
 			yValf = (float)yValue;
 			if((m_LabelInterval < 1) && (int)yValf!=0 && yValf > yValueNeg) 
 			{

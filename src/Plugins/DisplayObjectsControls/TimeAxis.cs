@@ -206,7 +206,7 @@ namespace Display2DControls
             bool status = true;
             MinimumWidth = 20;
             MinimumHeight = 3;
-            if ( m_AxisType == DisplayAxisTypes.Vertical )
+            if ( m_AxisType == DisplayAxisTypes.Horizontal )
             {
                 SizeF text = dc.MeasureString( "10000.00", m_Font );
                 MinimumHeight = (int) m_LargeTic +  4;
