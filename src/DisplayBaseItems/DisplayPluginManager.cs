@@ -21,11 +21,6 @@ namespace DisplayBaseItems
         /// </summary>
         public void LoadPlugins(string Folder)
         {
-            if (!Directory.Exists(Folder))
-            {
-                return;
-            }
-
             foreach (string file in Directory.GetFiles(Folder, "*.dll"))
             {
                 Type[] types;

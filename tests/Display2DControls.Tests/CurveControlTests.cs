@@ -59,6 +59,45 @@ namespace Display2DControls.Tests
         }
 
         [Fact]
+        public void ResizingTheControlResizesItsCurves()
+        {
+            CurveControl control = TestDisplay.NewCurveControl();
+            control.AddData(TestDisplay.Flat("flat", 0.5));
+            bool resized = false;
+            control.SizeChanged += (sender, e) => resized = true;
+
+            control.Size = new Size(120, 60);
+
+            Assert.True(resized);
+            Assert.Equal(new Size(120, 60), new Size(control.AllCurves[0].Width, control.AllCurves[0].Height));
+            TestDisplay.AssertPixel(control.SelectedColor, TestDisplay.Render(control, false), 119, 30);
+        }
+
+        [Fact]
+        public void TheCurveBreaksAtMissingValuesAndTurnsForPeaksDownAndDrawReversible()
+        {
+            CurveControl control = TestDisplay.NewCurveControl();
+            double[] values = Enumerable.Repeat(0.25, 51).ToArray();
+            values[20] = double.NaN;
+            GeneralContinuousDataVector vector = TestDisplay.Vector("gap", values);
+            control.AddData(vector);
+
+            Bitmap image = TestDisplay.Render(control, false);
+            TestDisplay.AssertPixel(control.SelectedColor, image, 30, 75);
+            TestDisplay.AssertPixel(Color.White, image, 40, 75);
+            TestDisplay.AssertPixel(Color.White, image, 150, 75);
+
+            IVectorAxis amplitude;
+            vector.GetAxisByType(DimensionTypes.AmplitudeVector, out amplitude);
+            ((GeneralVectorAxis)amplitude).PeaksUp = false;
+            control.DrawReversible = true;
+            control.UpdateFullDisplay();
+            image = TestDisplay.Render(control, false);
+            TestDisplay.AssertPixel(control.SelectedColor, image, 170, 25);
+            TestDisplay.AssertPixel(Color.White, image, 30, 75);
+        }
+
+        [Fact]
         public void LimitsZoomAndUpdateDisplayRangeChangeWhatIsShown()
         {
             CurveControl control = TestDisplay.NewCurveControl();
@@ -200,14 +239,11 @@ namespace Display2DControls.Tests
             control.OnChangeSelectedCurveHandler += vector => told.Add(vector);
             bool used;
 
-            // Two pixels off the line at y = 90 still hits it; far from both lines nothing changes.
+            // Two pixels off the line at y = 90 still hits it.
             control.MouseDownEvent(TestDisplay.Mouse(120, 88), null, out used);
             control.MouseUpEvent(TestDisplay.Mouse(120, 88), null, out used);
             Assert.Same(low, control.SelectedData);
             Assert.Same(low, told.Last());
-            control.MouseDownEvent(TestDisplay.Mouse(120, 50), null, out used);
-            control.MouseUpEvent(TestDisplay.Mouse(120, 50), null, out used);
-            Assert.Same(low, control.SelectedData);
 
             // The second title of the legend belongs to the second curve.
             Rectangle title = control.m_TitleControl.GetItemRectangle(1);
@@ -215,17 +251,18 @@ namespace Display2DControls.Tests
             control.MouseUpEvent(TestDisplay.Mouse(title.X + 2, title.Y + 2), null, out used);
             Assert.Same(high, control.SelectedData);
             Assert.Same(high, told.Last());
+
+            // Ten pixels from the nearest line is not near it: nothing changes.
+            control.MouseDownEvent(TestDisplay.Mouse(120, 80), null, out used);
+            control.MouseUpEvent(TestDisplay.Mouse(120, 80), null, out used);
+            Assert.Same(high, control.SelectedData);
         }
 
         [Fact]
         public void SelectionByIndexVectorKeysAndAll()
         {
             KeyedCurveControl control = TestDisplay.NewCurveControl();
-            GeneralContinuousDataVector[] vectors = { TestDisplay.Flat("a", 0.2), TestDisplay.Flat("b", 0.4), TestDisplay.Flat("c", 0.6) };
-            foreach (GeneralContinuousDataVector vector in vectors)
-            {
-                control.AddData(vector);
-            }
+            GeneralContinuousDataVector[] vectors = TestDisplay.AddFlatCurves(control, 3);
 
             control.SelectByIndex(0, true);
             Assert.Same(vectors[0], control.SelectedData);
@@ -253,11 +290,7 @@ namespace Display2DControls.Tests
             control.Size = new Size(TestDisplay.Width, 200);
             AxisControl yAxis = TestDisplay.NewAxis(DisplayAxisTypes.Vertical, DisplayAxisStyles.Linear, 60, 200);
             control.YAxis = yAxis;
-            GeneralContinuousDataVector[] vectors = { TestDisplay.Flat("a", 0.2), TestDisplay.Flat("b", 0.4), TestDisplay.Flat("c", 0.6) };
-            foreach (GeneralContinuousDataVector vector in vectors)
-            {
-                control.AddData(vector);
-            }
+            GeneralContinuousDataVector[] vectors = TestDisplay.AddFlatCurves(control, 3);
 
             control.NumShowStackCurves = 2;
             control.StackCurves = true;
@@ -282,11 +315,7 @@ namespace Display2DControls.Tests
         public void HidingAndFadingCurves()
         {
             CurveControl control = TestDisplay.NewCurveControl();
-            GeneralContinuousDataVector[] vectors = { TestDisplay.Flat("a", 0.2), TestDisplay.Flat("b", 0.4), TestDisplay.Flat("c", 0.6) };
-            foreach (GeneralContinuousDataVector vector in vectors)
-            {
-                control.AddData(vector);
-            }
+            GeneralContinuousDataVector[] vectors = TestDisplay.AddFlatCurves(control, 3);
 
             control.HideSelectedCurve();
             Assert.True(control.AllCurves[2].Hidden);
@@ -305,11 +334,7 @@ namespace Display2DControls.Tests
         public void DeletingRemovingReplacingAndClearingCurves()
         {
             CurveControl control = TestDisplay.NewCurveControl();
-            GeneralContinuousDataVector[] vectors = { TestDisplay.Flat("a", 0.2), TestDisplay.Flat("b", 0.4), TestDisplay.Flat("c", 0.6) };
-            foreach (GeneralContinuousDataVector vector in vectors)
-            {
-                control.AddData(vector);
-            }
+            GeneralContinuousDataVector[] vectors = TestDisplay.AddFlatCurves(control, 3);
 
             control.DeleteSelectedCurve();
             Assert.Equal(new[] { vectors[0], vectors[1] }, control.AllCurves.Select(curve => curve.DataVector));

@@ -78,6 +78,20 @@ namespace Display2DControls.Tests
             return Vector(Title, values);
         }
 
+        /// <summary>
+        /// Adds curves holding 0.2, 0.4, 0.6 ... and returns their vectors.
+        /// </summary>
+        public static GeneralContinuousDataVector[] AddFlatCurves(CurveControl Control, int Count)
+        {
+            GeneralContinuousDataVector[] vectors = new GeneralContinuousDataVector[Count];
+            for (int i = 0; i < Count; i++)
+            {
+                vectors[i] = Flat("curve " + i, 0.2 * (i + 1));
+                Control.AddData(vectors[i]);
+            }
+            return vectors;
+        }
+
         public static Bitmap Render(CurveControl Control, bool DrawControls)
         {
             Bitmap image = new Bitmap(Width, Height);
