@@ -211,7 +211,7 @@ namespace DataVectorBaseItems
         }
 
         /// <summary>
-        /// Makes the axis implicit values: NumElements of them, from First in steps of Increment.
+        /// Gives the implicit axis NumElements values, from First in steps of Increment.
         /// </summary>
         internal void SetImplicit(double First, double Increment, int NumElements)
         {

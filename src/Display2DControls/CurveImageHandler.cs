@@ -227,7 +227,7 @@ namespace Display2DControls
             }
 
             // Keep the line within the rectangle of the curve, its edges included.
-            Region oldClip = dc.Clip;
+            GraphicsState state = dc.Save();
             dc.SetClip(new Rectangle(m_Area.X, m_Area.Y, m_Area.Width + 1, m_Area.Height + 1), CombineMode.Intersect);
 
             // Draw each run of valid points as one line; a NaN value breaks the line.
@@ -246,7 +246,7 @@ namespace Display2DControls
                 run.Clear();
             }
 
-            dc.Clip = oldClip;
+            dc.Restore(state);
             return true;
         }
 

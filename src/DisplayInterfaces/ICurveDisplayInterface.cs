@@ -65,7 +65,7 @@ namespace DisplayInterfaces
     /// </summary>
     public interface ICurveDisplayPropertiesInterface
     {
-        IDataVector DataVector { get; set; }
+        IDataVector DataVector { get; }
         Color CurveColor { get; set; }
         float LineThickness { get; set; }
     }
