@@ -44,11 +44,12 @@ namespace CurveExample
             m_Curves.XAxis = m_XAxis;
             m_Curves.YAxis = m_YAxis;
 
-            // The control leaves the mouse to its host, which passes the events on.
+            // The control leaves the mouse and its repaint to its host, which passes the events on.
             bool used;
             m_Curves.MouseDown += (sender, e) => m_Curves.MouseDownEvent(e, null, out used);
             m_Curves.MouseMove += (sender, e) => m_Curves.MouseMoveEvent(e, null, out used);
             m_Curves.MouseUp += (sender, e) => m_Curves.MouseUpEvent(e, null, out used);
+            m_Curves.OnParentRedraw += m_Curves.Invalidate;
 
             m_Curves.AddData(MakeVector("Damped oscillation", t => 1.5 * Math.Exp(-t / 4) * Math.Cos(3 * t)));
             m_Curves.AddData(MakeVector("Two peaks", t => Math.Exp(-(t - 3) * (t - 3)) + 0.6 * Math.Exp(-(t - 7) * (t - 7) * 4)));

@@ -199,11 +199,11 @@ namespace Display2DControls
                         }
                     }
                 }
+            }
 
-                if (m_EditMetaDataControl != null)
-                {
-                    m_EditMetaDataControl.DoubleClickEvent(m_MouseEventArgs, m_Grafx);
-                }
+            if (m_EditMetaDataControl != null)
+            {
+                m_EditMetaDataControl.DoubleClickEvent(m_MouseEventArgs, m_Grafx);
             }
 
             if (m_EditMetaDataControl == null)
@@ -4663,7 +4663,7 @@ namespace Display2DControls
                         cdi.Selected = true;
                     }
                 }
-                m_TitleControl.SetSelected(j, true);
+                m_TitleControl.SetSelected(j, true, TitleControl.SelectMode.AddToSelection);
             }
         }
 

@@ -92,6 +92,16 @@ namespace Display2DControls.Tests
         }
 
         [Fact]
+        public void AHorizontalAxisWhoseStyleNoPluginServesDrawsNothing()
+        {
+            AxisControl axis = TestDisplay.NewAxis(DisplayAxisTypes.Horizontal, (DisplayAxisStyles)99, 200, 40);
+
+            Bitmap image = TestDisplay.Render(axis);
+
+            Assert.False(TestDisplay.HasColor(image, new Rectangle(0, 0, 200, 40), Color.Red));
+        }
+
+        [Fact]
         public void AxisTitleFallsBackToTheShortTitleWhereTheLongOneDoesNotFit()
         {
             AxisControl axis = TestDisplay.NewAxis(DisplayAxisTypes.Horizontal, DisplayAxisStyles.Linear, 200, 40);

@@ -278,6 +278,7 @@ namespace Display2DControls.Tests
 
             control.SelectAllData();
             Assert.Equal(vectors.Cast<object>(), control.SelectedDataList);
+            Assert.All(Enumerable.Range(0, 3), i => Assert.True(control.m_TitleControl.GetSelected(i)));
             control.DeSelectAllData();
             Assert.Empty(control.SelectedDataList);
             Assert.Null(control.SelectedData);
@@ -415,6 +416,13 @@ namespace Display2DControls.Tests
             control.DoubleClickAt(30, 30);
             Assert.Equal(new[] { "down", "up", "double" }, meta.Clones[1].MouseCalls);
             Assert.Empty(meta.Clones[0].MouseCalls);
+
+            // With three curves shown, one double-click on the first curve's editable clone reaches it once.
+            control.AddData(TestDisplay.Flat("third", 0.6));
+            meta.Clones[0].AllowEdit = true;
+            control.SelectByIndex(0, true);
+            control.DoubleClickAt(150, 50);
+            Assert.Equal(new[] { "down", "up", "double" }, meta.Clones[0].MouseCalls);
         }
 
         [Fact]

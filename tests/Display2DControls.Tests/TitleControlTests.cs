@@ -51,6 +51,13 @@ namespace Display2DControls.Tests
             Assert.InRange(signedTitle[0], 35, 42);
             // The line under the title tells the meaning of the signature.
             Assert.True(signedTooltip[1] > signedTitle[1] + 40);
+
+            // A click on the last letters of a title after both glyphs selects its curve.
+            control.ShowTooltipAsExtraLine = false;
+            bool used;
+            control.MouseDownEvent(TestDisplay.Mouse(signedTitle[1] - 1, line / 2), null, out used);
+            control.MouseUpEvent(TestDisplay.Mouse(signedTitle[1] - 1, line / 2), null, out used);
+            Assert.Same(signed, control.SelectedData);
         }
 
         [Fact]

@@ -138,35 +138,37 @@ namespace Display2DControls
 
                     for (int iStack = 0; iStack < StackCount; iStack++)
                     {
-                        if (iStack == 0)
-                        {
+                        if (iStack < StackCount - 1)
                             tmpAxisObject = GetAndFillAxisObjectX(iStack, currentXPos, YPosBase, CalcedAxisWidth);
-                            tmpAxisObject.LeftMargin = m_LeftMargin;
-                            tmpAxisObject.Width += m_LeftMargin;
-                            if (StackCount == 1)
-                            {
-                                tmpAxisObject.RightMargin = m_RightMargin;
-                                tmpAxisObject.Width += m_RightMargin;
-                            }
-                            else
-                                tmpAxisObject.RightMargin = 0;
-                        }
-                        else if (iStack < StackCount - 1)
-                        {
-                            tmpAxisObject = GetAndFillAxisObjectX(iStack, currentXPos, YPosBase, CalcedAxisWidth);
-                            tmpAxisObject.LeftMargin = 0;
-                            tmpAxisObject.RightMargin = 0;
-                        }
                         else
-                        {
                             tmpAxisObject = GetAndFillAxisObjectX(iStack, currentXPos, YPosBase, LastAxisWidth);
-                            tmpAxisObject.LeftMargin = 0;
-                            tmpAxisObject.RightMargin = m_RightMargin;
-                            tmpAxisObject.Width += m_RightMargin;
-                        }
 
                         if (tmpAxisObject != null)
                         {
+                            if (iStack == 0)
+                            {
+                                tmpAxisObject.LeftMargin = m_LeftMargin;
+                                tmpAxisObject.Width += m_LeftMargin;
+                                if (StackCount == 1)
+                                {
+                                    tmpAxisObject.RightMargin = m_RightMargin;
+                                    tmpAxisObject.Width += m_RightMargin;
+                                }
+                                else
+                                    tmpAxisObject.RightMargin = 0;
+                            }
+                            else if (iStack < StackCount - 1)
+                            {
+                                tmpAxisObject.LeftMargin = 0;
+                                tmpAxisObject.RightMargin = 0;
+                            }
+                            else
+                            {
+                                tmpAxisObject.LeftMargin = 0;
+                                tmpAxisObject.RightMargin = m_RightMargin;
+                                tmpAxisObject.Width += m_RightMargin;
+                            }
+
                             tmpAxisObject.Draw(Grafx);
 
                             currentXPos += tmpAxisObject.Width;

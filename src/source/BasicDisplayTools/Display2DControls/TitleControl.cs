@@ -639,7 +639,12 @@ namespace Display2DControls
                         m_Indent, w);
                 }
 
-                if (m_ShowGlyph || m_ShowSaveGlyph)
+                if (m_ShowGlyph)
+                {
+                    w += imageList1.ImageSize.Width + 2;
+                }
+
+                if (m_ShowSaveGlyph && m_Items[index].m_Curve.DataVector.HasChanged)
                 {
                     w += imageList1.ImageSize.Width + 2;
                 }
