@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using DataVectorBaseItems;
 using DataVectorInterfaces;
 using DisplayInterfaces;
@@ -67,6 +69,104 @@ namespace Display2DControls.Tests
             Assert.True(TestDisplay.HasText(xImage, new Rectangle(80, 26, 40, 14)), "title under the labels");
             AssertNear(At(yAxis, -2, 0, 2), MajorTics(yAxis));
             Assert.True(TestDisplay.HasText(TestDisplay.Render(yAxis), new Rectangle(0, 30, 12, 40)), "turned title");
+        }
+
+        [Fact]
+        public void AxesDrawnAwayFromTheOriginKeepTheirTicsLabelsAndTitleInTheirArea()
+        {
+            AxisControl xAxis = TestDisplay.NewAxis(DisplayAxisTypes.Horizontal, DisplayAxisStyles.Linear, 200, 40);
+            xAxis.First = 0;
+            xAxis.Last = 10;
+            AxisControl rightAxis = TestDisplay.NewAxis(DisplayAxisTypes.RightVertical, DisplayAxisStyles.Linear, 80, 200);
+            rightAxis.First = 0;
+            rightAxis.Last = 1;
+            List<int> tics = MajorTics(xAxis);
+            xAxis.Location = new Point(100, 0);
+            rightAxis.Location = new Point(100, 0);
+
+            Bitmap image = new Bitmap(300, 200);
+            using (Graphics dc = Graphics.FromImage(image))
+            {
+                dc.Clear(Color.White);
+                xAxis.Draw(dc);
+            }
+            Assert.Equal(tics.Select(x => x + 100), TestDisplay.Runs(image, Color.Red, true, 5));
+
+            using (Graphics dc = Graphics.FromImage(image))
+            {
+                dc.Clear(Color.White);
+                rightAxis.Draw(dc);
+            }
+            Assert.False(TestDisplay.HasText(image, new Rectangle(0, 0, 110, 200)), "text left of the axis or over its tics");
+            Assert.True(TestDisplay.HasText(image, new Rectangle(110, 0, 40, 200)), "labels right of the tics");
+            Assert.True(TestDisplay.HasText(image, new Rectangle(160, 60, 20, 80)), "title along the right edge");
+        }
+
+        [Fact]
+        public void AnAxisOfOneValueSpreadsAroundIt()
+        {
+            AxisControl axis = TestDisplay.NewAxis(DisplayAxisTypes.Horizontal, DisplayAxisStyles.Linear, 200, 40);
+            axis.First = 0;
+            axis.Last = 0;
+
+            Assert.True(MajorTics(axis).Count >= 3);
+        }
+
+        [Fact]
+        public void AVerticalAxisOverANarrowRangeOfLargeValuesStillDraws()
+        {
+            foreach (DisplayAxisStyles style in new[] { DisplayAxisStyles.Linear, DisplayAxisStyles.Log })
+            {
+                foreach (DisplayAxisTypes type in new[] { DisplayAxisTypes.Vertical, DisplayAxisTypes.RightVertical })
+                {
+                    AxisControl axis = TestDisplay.NewAxis(type, style, 60, 200);
+                    axis.First = 1e7;
+                    axis.Last = 1e7 + 1;
+
+                    Thread drawing = new Thread(() => TestDisplay.Render(axis));
+                    drawing.IsBackground = true;
+                    drawing.Start();
+                    Assert.True(drawing.Join(TimeSpan.FromSeconds(30)), style + " " + type + " axis still drawing");
+                }
+            }
+        }
+
+        [Fact]
+        public void AxesMadeInAContainerOrClonedDrawAndMeasureLikeTheOriginal()
+        {
+            Container container = new Container();
+            foreach (IAxisInterface axis in new IAxisInterface[] { new LinearAxis(container), new LogAxis(container), new TimeAxis(container) })
+            {
+                axis.AxisType = DisplayAxisTypes.Horizontal;
+                axis.Width = 200;
+                axis.Height = 40;
+                axis.First = 0;
+                axis.Last = 100;
+                axis.TicColor = Color.Red;
+                Bitmap image = new Bitmap(200, 40);
+                using (Graphics dc = Graphics.FromImage(image))
+                {
+                    dc.Clear(Color.White);
+                    axis.Draw(dc);
+                }
+                Assert.True(TestDisplay.HasColor(image, new Rectangle(0, 0, 200, 40), Color.Red), axis.GetType().Name);
+            }
+
+            foreach (IAxisInterface axis in new IAxisInterface[] { new LinearAxis(), new LogAxis() })
+            {
+                axis.AxisType = DisplayAxisTypes.Vertical;
+                axis.AxisFont = new Font(FontFamily.GenericSansSerif, 20);
+                ((IAxisInterfaceSize)axis).MaximumSizeText = "-1234567890.000";
+                IAxisInterface clone;
+                axis.CloneTo(out clone);
+                int width, height, cloneWidth, cloneHeight;
+                using (Graphics dc = Graphics.FromImage(new Bitmap(10, 10)))
+                {
+                    axis.GetMinimumSize(dc, out width, out height);
+                    clone.GetMinimumSize(dc, out cloneWidth, out cloneHeight);
+                }
+                Assert.Equal(new[] { width, height }, new[] { cloneWidth, cloneHeight });
+            }
         }
 
         [Fact]
@@ -163,6 +263,63 @@ namespace Display2DControls.Tests
                 }
             }
             return count;
+        }
+
+        /// <summary>
+        /// The widths of the runs of text in a band of rows, where blank gaps of MinimumGap columns part them.
+        /// </summary>
+        private static List<int> TextRuns(Bitmap Image, int Top, int Bottom, int MinimumGap)
+        {
+            List<int> widths = new List<int>();
+            int start = -1, last = -1;
+            for (int x = 0; x < Image.Width; x++)
+            {
+                if (TestDisplay.HasText(Image, new Rectangle(x, Top, 1, Bottom - Top)))
+                {
+                    if (start < 0 || x - last > MinimumGap)
+                    {
+                        if (start >= 0)
+                        {
+                            widths.Add(last - start + 1);
+                        }
+                        start = x;
+                    }
+                    last = x;
+                }
+            }
+            if (start >= 0)
+            {
+                widths.Add(last - start + 1);
+            }
+            return widths;
+        }
+
+        [Fact]
+        public void TimeAxisLabelsShowTwoDigitMinutesAndPartTheDayFromTheHour()
+        {
+            TimeAxis axis = new TimeAxis();
+            axis.AxisType = DisplayAxisTypes.Horizontal;
+            axis.Width = 500;
+            axis.Height = 50;
+            axis.TextColor = Color.Green;
+            axis.BaseTime = new DateTime(2026, 1, 5, 10, 0, 0);
+            Bitmap image = new Bitmap(500, 50);
+
+            axis.Last = 15 * 60;
+            using (Graphics dc = Graphics.FromImage(image))
+            {
+                axis.Draw(dc);
+            }
+            List<int> labels = TextRuns(image, 6, 22, 12);
+            Assert.True(labels.Count > 3);
+            Assert.True(labels.Max() - labels.Min() <= 1, "widths of 10:01 ... 10:13: " + string.Join(", ", labels));
+
+            axis.Last = 2 * 24 * 3600;
+            using (Graphics dc = Graphics.FromImage(image))
+            {
+                axis.Draw(dc);
+            }
+            Assert.Equal(2 * TextRuns(image, 6, 22, 12).Count, TextRuns(image, 6, 22, 5).Count);
         }
 
         [Fact]

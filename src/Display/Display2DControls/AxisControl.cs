@@ -716,7 +716,9 @@ namespace Display2DControls
                     tmpAxisUpdate.AxisObject.Last = tmpAxisUpdate.Last;
                     if (tmpAxisUpdate.AxisObject.First - tmpAxisUpdate.AxisObject.Last <= 0.0000000001 && tmpAxisUpdate.AxisObject.First - tmpAxisUpdate.AxisObject.Last >= -0.0000000001)
                     {
-                        double Delta = tmpAxisUpdate.AxisObject.First / 100;
+                        double Delta = Math.Abs(tmpAxisUpdate.AxisObject.First / 100);
+                        if (Delta == 0)
+                            Delta = 1;
 						tmpAxisUpdate.AxisObject.First -= Delta;
 						tmpAxisUpdate.AxisObject.Last += Delta;
 					}

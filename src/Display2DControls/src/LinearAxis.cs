@@ -78,15 +78,12 @@ namespace Display2DControls
 			InitializeComponent();
 		}
 
-		public LinearAxis(System.ComponentModel.IContainer container)
+		public LinearAxis(System.ComponentModel.IContainer container) : this()
 		{
 			///
 			/// Required for Windows.Forms Class Composition Designer support
 			///
 			container.Add(this);
-			//
-			InitializeComponent();
-
 		}
 
 		private bool NotifyObjectChange()
@@ -154,6 +151,10 @@ namespace Display2DControls
 			AxisObject.BarWidth = BarWidth; 
 			AxisObject.AxisColor = AxisColor;
 			AxisObject.TicColor = TicColor;
+			AxisObject.AxisType = AxisType;
+			AxisObject.AxisFont = AxisFont;
+			if(AxisObject is IAxisInterfaceSize)
+				(AxisObject as IAxisInterfaceSize).MaximumSizeText = MaximumSizeText;
 			return true;
 		}
 		public bool GetMinimumSize(Graphics dc, out int MinimumWidth, out int MinimumHeight)
@@ -688,6 +689,7 @@ namespace Display2DControls
 			}
 			tI = (float)m_FirstLabel;
 			//
+			int counter = 0;
 			while(tI < yend || tI.CompareTo(yend) == 0)
 			{
 				if(tI < 0)
@@ -827,15 +829,15 @@ namespace Display2DControls
 				//
 				if(Format_Exp[0]=='+')
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				else if(isZero && Format_Exp[0]=='-' )
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				if(m_MantissaOnly && tIncAdded)
 				{
-					Format_Exp.Remove(0,2);
+					Format_Exp = Format_Exp.Remove(0,2);
 				}
 				labelX = xpos - (int)(dc.MeasureString(Format_Exp, m_Font)).Width;
 				if(m_ShowAxisValues)
@@ -931,6 +933,8 @@ namespace Display2DControls
 				exponentFlag = false;
 				isZero = false;
 				trimLabel = true;
+				if(counter++ >= Int16.MaxValue)
+					break;
 			}
 			//
 			//   Draw axis title (rotated)
@@ -1076,6 +1080,7 @@ namespace Display2DControls
 			//
 			tI = (float)m_FirstLabel;
 			//
+			int counter = 0;
 			while(tI < yend || tI.CompareTo(yend) == 0)
 			{
 				if(tI < 0)
@@ -1207,15 +1212,15 @@ namespace Display2DControls
 				//
 				if(Format_Exp[0]=='+')
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				else if(isZero && Format_Exp[0]=='-' )
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				if(m_MantissaOnly && tIncAdded)
 				{
-					Format_Exp.Remove(0,2);
+					Format_Exp = Format_Exp.Remove(0,2);
 				}
 				labelX = xpos;
 				if(m_ShowAxisValues)
@@ -1228,12 +1233,11 @@ namespace Display2DControls
 							ypos = m_Location.Y + m_Height - fHeight;
 						if(expExtLab)
 						{
-							labelX -= (int)(dc.MeasureString(Format_SignifExp, m_Font)).Width;
-							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight ,ypos, format);
+							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight ,ypos, format);
 						}
 						else
 						{
-							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight ,ypos, format);
+							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight ,ypos, format);
 						}
 						lastLabelCondition = false;
 						if(ascending)
@@ -1243,7 +1247,7 @@ namespace Display2DControls
 					{
 						if(ypos<prevoiusLabel)
 						{
-							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight ,ypos, format);
+							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight ,ypos, format);
 							prevoiusLabel = ypos - (int)stringSizeLocal.Height;
 						}
 					}
@@ -1251,14 +1255,14 @@ namespace Display2DControls
 					{
 						if(ypos > prevoiusLabel && ypos + (int)stringSizeLocal.Height<maxyvalue)
 						{
-							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight ,ypos, format);
+							dc.DrawString(Format_Exp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight ,ypos, format);
 							prevoiusLabel = ypos + (int)stringSizeLocal.Height;
 						}
 					}
 					if(expExtLab)
 					{
-						labelX = xpos - (int)(dc.MeasureString(Format_SignifExp, m_Font)).Width;
-						dc.DrawString(Format_SignifExp, m_Font, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight,ypos-d5/2, format);
+						labelX = xpos + (int)(dc.MeasureString(Format_Exp, m_Font)).Width;
+						dc.DrawString(Format_SignifExp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight,ypos-d5/2, format);
 	
 					}
 				}
@@ -1298,6 +1302,8 @@ namespace Display2DControls
 				expExtLab = false;
 				isZero = false;
 				trimLabel = true;
+				if(counter++ >= Int16.MaxValue)
+					break;
 			}
 			//
 			//   Draw axis title (rotated)
@@ -1305,7 +1311,7 @@ namespace Display2DControls
 			if (m_ShowAxisTitle)
 			{
 				Point rotatedLocation = new Point(m_Location.X,m_Location.Y);
-				rotatedLocation.X = m_Width - (int)stringSizeLocal.Height - 2;
+				rotatedLocation.X = m_Location.X + m_Width - (int)stringSizeLocal.Height - 2;
 				m_AxisTitle.Draw(dc,m_Font,maxy,m_Width,m_TopMargin,rotatedLocation);
 			}
 			return retval;
@@ -1462,7 +1468,7 @@ namespace Display2DControls
 					for(j =0; j < barY; j++)
 					{
 						if(xpos + yOffset <= rightEdge && m_ShowMinorTics
-							&& xpos+yOffset > 0 && xpos <= m_Width)
+							&& xpos+yOffset > 0 && xpos <= locXmaxx)
 						{
 							dc.DrawLine(m_TicPen, xpos+yOffset, ypos,
 								xpos+yOffset, ypos+yTick);
@@ -1527,7 +1533,7 @@ namespace Display2DControls
 				{
 					if(xpos <= rightEdge)
 					{
-						if(m_ShowMajorTics && xpos + yOffset >= 0 && xpos <= m_Width)
+						if(m_ShowMajorTics && xpos + yOffset >= 0 && xpos <= locXmaxx)
 						{
 							dc.DrawLine(m_TicPen, xpos + yOffset, ypos,
 								xpos + yOffset , ypos+yBarSize);
@@ -1625,15 +1631,15 @@ namespace Display2DControls
 				//
 				if(Format_Exp[0]=='+')
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				else if(isZero && Format_Exp[0]=='-' )
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				if(m_MantissaOnly && tIncAdded)
 				{
-					Format_Exp.Remove(0,1);
+					Format_Exp = Format_Exp.Remove(0,1);
 				}
 				//
 				// Strip ending spaces         
@@ -2153,11 +2159,13 @@ namespace Display2DControls
 			realWholeDigits = (float)BasicMathTools.ModF((double)(lowval/ lValue1), out anint); 
 			WholeDigits = (1 - realWholeDigits) * lValue1 + lowval;
 			valuef = WholeDigits-lValue1;
+			i = 0;
 			while(valuef.CompareTo(lowval)==0 || valuef > lowval)
 			{
 				WholeDigits = valuef;
 				valuef = WholeDigits - lValue1;
-				
+				if(i++ >= Int16.MaxValue)
+					break;
 			}
 			m_First = nfStart;
 			m_Last = nfEnd;
@@ -2174,9 +2182,12 @@ namespace Display2DControls
 			else m_MinorTics = 4;
 			m_MinorInterval = lValue1/m_MinorTics;
 			valuef = (float)m_FirstLabel;
+			i = 0;
 			while(valuef < startval || valuef.CompareTo(startval)==0)
 			{
 				valuef = (float)(valuef + m_LabelInterval);
+				if(i++ >= Int16.MaxValue)
+					break;
 			}
 			valuef = (float)(valuef - m_LabelInterval);
 			m_LastLabel = valuef;

@@ -117,10 +117,9 @@ namespace Display2DControls
             m_SpanDivider[n] = 10;
         }
 
-        public TimeAxis( IContainer container )
+        public TimeAxis( IContainer container ) : this()
         {
             container.Add( this );
-            InitializeComponent();
         }
 
         private bool NotifyObjectChange()
@@ -195,6 +194,12 @@ namespace Display2DControls
             AxisObject.BarWidth = this.BarWidth;
             AxisObject.AxisColor = this.AxisColor;
             AxisObject.TicColor = this.TicColor;
+            AxisObject.AxisType = this.AxisType;
+            AxisObject.AxisFont = this.AxisFont;
+            if ( AxisObject is IAxisInterfaceSize )
+            {
+                ( (IAxisInterfaceSize) AxisObject ).MaximumSizeText = this.MaximumSizeText;
+            }
             return true;
         }
         
@@ -500,7 +505,7 @@ namespace Display2DControls
             DateText = "";
             if ( ( TimeFormat == AxisTimeFormats.Hour_Minute ) || ( TimeFormat == AxisTimeFormats.Minute ) )
             {
-                DateText = ItemDate.Hour.ToString() + TimeSeparator + ItemDate.Minute.ToString();
+                DateText = ItemDate.Hour.ToString() + TimeSeparator + ItemDate.Minute.ToString( "00" );
                 return;
             }
 
@@ -539,6 +544,7 @@ namespace Display2DControls
             }
             if ( TimeFormat == AxisTimeFormats.Date_Time )
             {
+                DateText += " ";
                 if ( ItemDate.Hour == 0 )
                 {
                     DateText += "12am";

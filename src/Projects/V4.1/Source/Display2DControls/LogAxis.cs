@@ -103,13 +103,12 @@ namespace Display2DControls
 		///		Class constructor - used when component is for container use.
 		/// </summary>
 		//*******************************************************************************
-		public LogAxis(System.ComponentModel.IContainer container)
+		public LogAxis(System.ComponentModel.IContainer container) : this()
 		{
 			//
 			// Required for Windows.Forms Class Composition Designer support
 			//
 			container.Add(this);
-			InitializeComponent();
 		}
 		#region Axis Component Change Manager
 			/************************************************
@@ -196,6 +195,10 @@ namespace Display2DControls
 				AxisObject.BarWidth				= this.BarWidth;
 				AxisObject.AxisColor			= this.AxisColor;
 				AxisObject.TicColor				= this.TicColor;
+				AxisObject.AxisType				= this.AxisType;
+				AxisObject.AxisFont				= this.AxisFont;
+				if(AxisObject is IAxisInterfaceSize)
+					(AxisObject as IAxisInterfaceSize).MaximumSizeText = this.MaximumSizeText;
 
 				return(true);
 			}
@@ -721,6 +724,7 @@ namespace Display2DControls
 				}
 			}
 			fTemp = m_FirstLabel;
+			int iCount = 0;
 			while((fTemp < fVal2) || (fTemp.CompareTo(fVal2) == 0))
 			{
 				if(fTemp < 0.0)
@@ -852,11 +856,11 @@ namespace Display2DControls
 				if(maxExponent == true)
 					valueStr = valueStr.TrimEnd(new char[]{});
 				if(valueStr[0]=='+')
-					valueStr.Remove(0,1);
+					valueStr = valueStr.Remove(0,1);
 				else if(exponentDrawn && valueStr[0]=='-')
-					valueStr.Remove(0,1);
+					valueStr = valueStr.Remove(0,1);
 				if(m_MantissaOnly && needMantissa)
-					valueStr.Remove(0,2);
+					valueStr = valueStr.Remove(0,2);
 				minPos = xpos - (int)dc.MeasureString(valueStr,m_Font).Width;
 
 				if(m_ShowAxisValues)
@@ -926,6 +930,8 @@ namespace Display2DControls
 				exponentDrawn = false;
 				maxExponent = true;
 				negative = false;
+				if(iCount++ >= Int16.MaxValue)
+					break;
 			}
 			if(m_ShowAxisTitle)
 			{
@@ -1249,11 +1255,11 @@ namespace Display2DControls
 				tempStr2.AppendFormat(valueFormat,fTemp2);
 				valueStr = tempStr2.ToString();
 				if(valueStr[0]=='+')
-					valueStr.Remove(0,1);
+					valueStr = valueStr.Remove(0,1);
 				else if(exponentDrawn && valueStr[0]=='-')
-					valueStr.Remove(0,1);
+					valueStr = valueStr.Remove(0,1);
 				if(m_MantissaOnly && needMantissa)
-					valueStr.Remove(0,1);
+					valueStr = valueStr.Remove(0,1);
 				valueStr = valueStr.TrimEnd(new char[]{});
 				valueStr = valueStr.TrimStart(new char[]{});
 				xoff = (int)(dc.MeasureString(valueStr,m_Font).Width/2);
@@ -1793,10 +1799,13 @@ namespace Display2DControls
 			pow = (float)(BasicMathOperations.BasicMathTools.ModF((double)(min/Base),out dexp));
 			start2 = (1.0f - pow)*Base + min;
 			x = start2 - Base;
+			int i2 = 0;
 			while((x.CompareTo(min) == 0) || (x > min))
 			{
 				start2 = x;
 				x = start2 - Base;
+				if(i2++ >= Int16.MaxValue)
+					break;
 			}
 
 
@@ -1818,9 +1827,12 @@ namespace Display2DControls
 
 			start = (float)m_FirstLabel;
 
+			i2 = 0;
 			while((start < max) || (start.CompareTo(max) == 0))
 			{
 				start = (float)(start + m_LabelInterval);
+				if(i2++ >= Int16.MaxValue)
+					break;
 			}
 			start = (float)(start - m_LabelInterval);
 
