@@ -58,6 +58,13 @@ namespace Display2DControls.Tests
             control.MouseDownEvent(TestDisplay.Mouse(signedTitle[1] - 1, line / 2), null, out used);
             control.MouseUpEvent(TestDisplay.Mouse(signedTitle[1] - 1, line / 2), null, out used);
             Assert.Same(signed, control.SelectedData);
+
+            // With the tooltip lines shown, a click on the title under the line of the title before it selects its curve.
+            control.ShowTooltipAsExtraLine = true;
+            int top = Enumerable.Range(0, image.Height).First(y => TestDisplay.HasColor(image, new Rectangle(newTitle[0], y, newTitle[1] - newTitle[0], 1), control.SelectedColor));
+            control.MouseDownEvent(TestDisplay.Mouse(newTitle[1] - 1, top + line / 2), null, out used);
+            control.MouseUpEvent(TestDisplay.Mouse(newTitle[1] - 1, top + line / 2), null, out used);
+            Assert.Same(unchanged, control.SelectedData);
         }
 
         [Fact]
@@ -76,6 +83,20 @@ namespace Display2DControls.Tests
 
             list.SelectedIndex = 2;
             Assert.Same(vectors[2], control.SelectedData);
+
+            // A hidden curve leaves the list: the entries after it stand one place earlier.
+            control.SelectCurveByDataVector(vectors[1], true);
+            control.HideSelectedCurve();
+            Assert.Equal(7, list.Items.Count);
+            list.SelectedIndex = 2;
+            Assert.Same(vectors[3], control.SelectedData);
+            control.SelectCurveByDataVector(vectors[5], true);
+            Assert.Equal(4, list.SelectedIndex);
+
+            // Adding to the selection, and taking the selection from the curves, keep every selected curve.
+            control.SelectCurveByDataVector(vectors[6], false);
+            control.SelectFromCurveSelect();
+            Assert.Equal(new object[] { vectors[5], vectors[6] }, control.SelectedDataList);
         }
     }
 }

@@ -183,7 +183,7 @@ namespace Display2DControls
 
                     if (this.m_ComboBoxVisible)
                     {
-                        m_TitleComboBox.SelectedIndex = index;
+                        UpdateComboBox();
                     }
 
                     Invalidate();
@@ -205,7 +205,7 @@ namespace Display2DControls
             if (m_ShowTooltipAsExtraLine)
             {
                 if (e.Index >= 0)
-                    e.ItemHeight += this.CalculateTitleHeight(e.ItemHeight, this.m_Items[e.Index].m_ToolTip);
+                    e.ItemHeight += this.CalculateTitleHeight(e.ItemHeight, ComboItem(e.Index).m_ToolTip);
                 else
                     e.ItemHeight += e.ItemHeight;
             }
@@ -222,11 +222,11 @@ namespace Display2DControls
                 (e.State & DrawItemState.Focus) == DrawItemState.Focus ||
                 (e.State & DrawItemState.ComboBoxEdit) == DrawItemState.ComboBoxEdit)
             {
-                color = m_Items[e.Index].m_Curve.SelectedColor;
+                color = ComboItem(e.Index).m_Curve.SelectedColor;
             }
             else
             {
-                color = m_Items[e.Index].m_Curve.CurveColor;
+                color = ComboItem(e.Index).m_Curve.CurveColor;
             }
 
             Rectangle rectangle = new Rectangle(e.Bounds.Left, e.Bounds.Top, 
@@ -237,19 +237,19 @@ namespace Display2DControls
             int offset = e.Bounds.X;
             if (m_ShowGlyph)
             {
-                imageList1.Draw(e.Graphics, offset, e.Bounds.Top, m_Items[e.Index].m_GlyphID);
+                imageList1.Draw(e.Graphics, offset, e.Bounds.Top, ComboItem(e.Index).m_GlyphID);
                 offset += imageList1.ImageSize.Width + 2;
             }
 
-            if (m_ShowSaveGlyph && m_Items[e.Index].m_Curve.DataVector.HasChanged)
+            if (m_ShowSaveGlyph && ComboItem(e.Index).m_Curve.DataVector.HasChanged)
             {
                 e.Graphics.DrawImage(global::Display2DControls.Properties.Resources.Floppy__not_saved_v2, offset, e.Bounds.Top, 16, 16);
                 offset += imageList1.ImageSize.Width + 2;
             }
 
             System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color);
-            if (m_Items[e.Index].m_Curve.DataVector.Title != null)
-                e.Graphics.DrawString(m_Items[e.Index].m_Curve.DataVector.Title, 
+            if (ComboItem(e.Index).m_Curve.DataVector.Title != null)
+                e.Graphics.DrawString(ComboItem(e.Index).m_Curve.DataVector.Title, 
                                            m_TitleComboBox.Font, brush, 
                                            new RectangleF(offset + 2, e.Bounds.Y,
             e.Bounds.Width,
@@ -257,7 +257,7 @@ namespace Display2DControls
 
             if (m_ShowTooltipAsExtraLine)
             {
-                e.Graphics.DrawString(m_Items[e.Index].m_ToolTip, m_TitleComboBox.Font, brush,
+                e.Graphics.DrawString(ComboItem(e.Index).m_ToolTip, m_TitleComboBox.Font, brush,
                                                                 new RectangleF(offset + 2 + (int)(m_Pad * 3), e.Bounds.Y + e.Font.Height,
                                                                 e.Bounds.Width,
                                                                 e.Bounds.Height));
@@ -268,7 +268,7 @@ namespace Display2DControls
         {
             if (!m_FillingComboBox)
             {
-                int index = m_TitleComboBox.SelectedIndex;
+                int index = m_Items.IndexOf(ComboItem(m_TitleComboBox.SelectedIndex));
                 foreach (TitleControlItem item in m_Items)
                 {
                     item.m_Selected = false;
@@ -297,7 +297,7 @@ namespace Display2DControls
                 int sel = m_TitleComboBox.SelectedIndex;
                 if (m_ShowTooltipAsExtraLine && sel >= 0)
                 {
-                    height = this.CalculateTitleHeight(height, this.m_Items[sel].m_ToolTip) + height;
+                    height = this.CalculateTitleHeight(height, ComboItem(sel).m_ToolTip) + height;
                 }
                 if (height != m_TitleComboBox.ItemHeight)
                     m_TitleComboBox.ItemHeight = height;
@@ -656,7 +656,7 @@ namespace Display2DControls
         public System.Drawing.Rectangle GetItemRectangle(int index)
         {
             Rectangle rc = new Rectangle(0, 0, 0, 0);
-            if (index >= 0 && index < m_Items.Count)
+            if (index >= 0 && index < m_Items.Count && !String.IsNullOrEmpty(m_Items[index].m_Curve.DataVector.Title))
             {
                 rc = new Rectangle(0, 0, 0, 0);
 
@@ -667,7 +667,16 @@ namespace Display2DControls
                 // Adjust the row step if we have been given a specific difference
                 int row_space = Math.Max(title_space, m_SpaceBetweenTitles);
 
-                rc.Y = index * row_space ; 
+                // Rows as DoDraw draws them: titles that are empty take none, the tooltip lines add theirs
+                for (int row = 0; row < index; row++)
+                {
+                    if (!String.IsNullOrEmpty(m_Items[row].m_Curve.DataVector.Title))
+                    {
+                        rc.Y += row_space;
+                        if (m_ShowTooltipAsExtraLine)
+                            rc.Y += CalculateTitleHeight(font_height, m_Items[row].m_ToolTip);
+                    }
+                }
                 rc.Height = title_space ;
 
                 rc.X = 0 ;
@@ -721,7 +730,7 @@ namespace Display2DControls
                     m_Items[index].m_Selected = value;
                     if (m_ComboBoxVisible)
                     {
-                        m_TitleComboBox.SelectedIndex = index;
+                        UpdateComboBox();
                     }
                     Invalidate();
                 }
@@ -751,11 +760,8 @@ namespace Display2DControls
                 foreach (TitleControlItem item in m_Items)
                 {
                     item.m_Selected = item.m_Curve.Selected;
-                    if (m_ComboBoxVisible)
-                    {
-                        m_TitleComboBox.SelectedIndex = m_Items.IndexOf(item);
-                    }
                 }
+                UpdateComboBox();
             }
         }
 
@@ -834,7 +840,6 @@ namespace Display2DControls
             {
                 m_Items.Add(item);
             }
-            int index = m_Items.Count - 1;
 
             if (sm == SelectMode.SelectNew)
             {
@@ -851,7 +856,7 @@ namespace Display2DControls
 
             UpdateComboBox();
             Invalidate();
-            return index;
+            return m_Items.IndexOf(item);
         }
         public int ReplaceTitle(ICurveDisplayInterface Curve, int GlyphID, string ToolTip, TitleControl.SelectMode sm)
         {
@@ -980,7 +985,7 @@ namespace Display2DControls
                     m_Items[value].m_Hidden = false;
                     if (m_ComboBoxVisible)
                     {
-                        m_TitleComboBox.SelectedIndex = value;
+                        UpdateComboBox();
                     }
                 }
                 Invalidate();
@@ -1277,6 +1282,7 @@ namespace Display2DControls
                     {
                         this.SetSelectAll(false);
 
+                        m_LastClickedIndex = Math.Min(m_LastClickedIndex, m_Items.Count - 1);
                         int finish = index;
                         int begin = m_LastClickedIndex;
                         if (begin > finish)
@@ -1488,11 +1494,12 @@ namespace Display2DControls
             }
             else
             {
-                int font_height = (int)(Font.GetHeight() + 0.5);
-
-                int title_space = CalculateTitleSpacing(font_height);
-
-                int index = Y / title_space;
+                int index;
+                for (index = 0; index < m_Items.Count; index++)
+                {
+                    if (GetItemRectangle(index).Contains(X, Y))
+                        break;
+                }
                 if (index >= 0 && index < m_Items.Count)
                 {
                     Graphics grafx = this.CreateGraphics();
@@ -1579,6 +1586,14 @@ namespace Display2DControls
         #endregion
 
         #region private functions
+        /// <summary>
+        /// The item that an entry of the combo box shows: the combo box leaves out the hidden items.
+        /// </summary>
+        private TitleControlItem ComboItem(int ComboIndex)
+        {
+            return m_Items.FindAll(item => !item.m_Hidden)[ComboIndex];
+        }
+
         private void UpdateComboBox()
         {
             if (m_ComboBoxVisible)
@@ -1594,7 +1609,7 @@ namespace Display2DControls
                         m_TitleComboBox.Items.Add(item.m_ToolTip);
                         if (item.m_Selected)
                         {
-                            index = m_Items.IndexOf(item);
+                            index = m_TitleComboBox.Items.Count - 1;
                             m_ToolTipTitle.SetToolTip(this.m_TitleComboBox, item.m_ToolTip + " " + index);
                         }
                     }
