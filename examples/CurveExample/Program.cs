@@ -31,14 +31,9 @@ namespace CurveExample
             m_XAxis.AxisType = DisplayAxisTypes.Horizontal;
             m_XAxis.SetBounds(80, 370, 640, 50);
             m_XAxis.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            // The curve control makes a new window whenever it moves, which Mono does not
-            // survive: a panel takes the place, and the control fills the panel.
-            Panel curvePanel = new Panel();
-            curvePanel.SetBounds(80, 0, 640, 370);
-            curvePanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            m_Curves.Dock = DockStyle.Fill;
-            curvePanel.Controls.Add(m_Curves);
-            Controls.AddRange(new Control[] { curvePanel, m_XAxis, m_YAxis });
+            m_Curves.SetBounds(80, 0, 640, 370);
+            m_Curves.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            Controls.AddRange(new Control[] { m_Curves, m_XAxis, m_YAxis });
 
             m_Curves.CurveFactory = new CurveFactory();
             m_Curves.XAxis = m_XAxis;

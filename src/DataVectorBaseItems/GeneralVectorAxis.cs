@@ -184,7 +184,7 @@ namespace DataVectorBaseItems
             {
                 if (m_Increment != 0)
                 {
-                    Index = (int)Math.Round((Position - m_First) / m_Increment);
+                    Index = Math.Max(0, Math.Min(NumElements - 1, (int)Math.Round((Position - m_First) / m_Increment)));
                 }
             }
             else

@@ -228,7 +228,7 @@ namespace Display2DControls
 
         protected override void OnMove(EventArgs e)
         {
-            this.RecreateHandle();
+            base.OnMove(e);
         }
 
         // Check whether key was arrow so we can process it.
@@ -1216,8 +1216,8 @@ namespace Display2DControls
                 }
                 else
                 {
-                    topA = double.MinValue;
-                    botA = double.MaxValue;
+                    topA = double.MaxValue;
+                    botA = double.MinValue;
                 }
 
                 IVectorAxis tea = null;

@@ -83,7 +83,7 @@ namespace Display2DControls
             {
                 m_CurveColor = Color.FromArgb(255, m_CurveColor);
             }
-            m_CurveColorPen = new Pen(m_CurveColor);
+            m_CurveColorPen = new Pen(m_CurveColor, m_CurveHandler.LineThickness);
         }
 		#region IDisplayObjectInterface Members
 

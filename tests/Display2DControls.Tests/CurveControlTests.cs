@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -56,6 +57,16 @@ namespace Display2DControls.Tests
             TestDisplay.AssertPixel(control.SelectedColor, image, 100, 50);
             TestDisplay.AssertPixel(control.SelectedColor, image, 180, 20);
             TestDisplay.AssertPixel(Color.White, image, 10, 50);
+
+            // Its line keeps the thickness that the control gives its curves when its fading changes.
+            control.AddData(TestDisplay.Flat("other", 0.1));
+            control.LineThickness = 3;
+            control.SetFadedForAllCurves(false);
+            image = TestDisplay.Render(control, false);
+            foreach (int y in new[] { 49, 50, 51 })
+            {
+                TestDisplay.AssertPixel(control.ColorList[0], image, 100, y);
+            }
         }
 
         [Fact]
@@ -71,6 +82,14 @@ namespace Display2DControls.Tests
             Assert.True(resized);
             Assert.Equal(new Size(120, 60), new Size(control.AllCurves[0].Width, control.AllCurves[0].Height));
             TestDisplay.AssertPixel(control.SelectedColor, TestDisplay.Render(control, false), 119, 30);
+
+            // Moving it tells the host and keeps its window.
+            bool moved = false;
+            control.Move += (sender, e) => moved = true;
+            IntPtr handle = control.Handle;
+            control.Location = new Point(20, 10);
+            Assert.True(moved);
+            Assert.Equal(handle, control.Handle);
         }
 
         [Fact]
@@ -116,6 +135,11 @@ namespace Display2DControls.Tests
 
             // At that zoom the value 0.5 lies halfway down the display.
             TestDisplay.AssertPixel(control.SelectedColor, TestDisplay.Render(control, false), 100, 50);
+
+            // The Y range of an axis unit follows a curve that is turned upside down.
+            control.SetYLimits(0, 1);
+            control.GetYRange(out top, out bottom, AxisTypes.AMPLITUDE);
+            Assert.Equal(new[] { 0.0, 1 }, new[] { top, bottom });
         }
 
         [Fact]

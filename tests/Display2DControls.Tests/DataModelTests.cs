@@ -55,6 +55,10 @@ namespace Display2DControls.Tests
 
             Assert.True(time.PositionToIndex(4.9, out index));
             Assert.Equal(2, index);
+            time.PositionToIndex(-3, out index);
+            Assert.Equal(0, index);
+            time.PositionToIndex(100, out index);
+            Assert.Equal(4, index);
             Assert.True(amplitude.PositionToIndex(6, out index));
             Assert.Equal(4, index);
             new GeneralContinuousDataVector().GetAxisByType(DimensionTypes.AmplitudeVector, out amplitude);

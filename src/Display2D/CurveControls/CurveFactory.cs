@@ -57,6 +57,10 @@ namespace Display2DControls
                 Object Curve = new Display2DControls.XYPairCurve();
                 m_DisplayPlugins.AddPlugin(Curve);
             }
+            if (!m_DisplayPlugins.ItemKeyPresent("Display2DControls.ControlChart")) {
+                Object Curve = new Display2DControls.ControlChart();
+                m_DisplayPlugins.AddPlugin(Curve);
+            }
         }
 
         //---------------------------------------------------
