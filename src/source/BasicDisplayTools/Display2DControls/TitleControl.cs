@@ -216,17 +216,18 @@ namespace Display2DControls
         {
             if (e.Index < 0 && e.Index < this.m_Items.Count)
                 return;
+            TitleControlItem comboItem = ComboItem(e.Index);
 
             Color color = Color.Black;
             if ((e.State & DrawItemState.Selected) == DrawItemState.Selected ||
                 (e.State & DrawItemState.Focus) == DrawItemState.Focus ||
                 (e.State & DrawItemState.ComboBoxEdit) == DrawItemState.ComboBoxEdit)
             {
-                color = ComboItem(e.Index).m_Curve.SelectedColor;
+                color = comboItem.m_Curve.SelectedColor;
             }
             else
             {
-                color = ComboItem(e.Index).m_Curve.CurveColor;
+                color = comboItem.m_Curve.CurveColor;
             }
 
             Rectangle rectangle = new Rectangle(e.Bounds.Left, e.Bounds.Top, 
@@ -237,19 +238,19 @@ namespace Display2DControls
             int offset = e.Bounds.X;
             if (m_ShowGlyph)
             {
-                imageList1.Draw(e.Graphics, offset, e.Bounds.Top, ComboItem(e.Index).m_GlyphID);
+                imageList1.Draw(e.Graphics, offset, e.Bounds.Top, comboItem.m_GlyphID);
                 offset += imageList1.ImageSize.Width + 2;
             }
 
-            if (m_ShowSaveGlyph && ComboItem(e.Index).m_Curve.DataVector.HasChanged)
+            if (m_ShowSaveGlyph && comboItem.m_Curve.DataVector.HasChanged)
             {
                 e.Graphics.DrawImage(global::Display2DControls.Properties.Resources.Floppy__not_saved_v2, offset, e.Bounds.Top, 16, 16);
                 offset += imageList1.ImageSize.Width + 2;
             }
 
             System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color);
-            if (ComboItem(e.Index).m_Curve.DataVector.Title != null)
-                e.Graphics.DrawString(ComboItem(e.Index).m_Curve.DataVector.Title, 
+            if (comboItem.m_Curve.DataVector.Title != null)
+                e.Graphics.DrawString(comboItem.m_Curve.DataVector.Title, 
                                            m_TitleComboBox.Font, brush, 
                                            new RectangleF(offset + 2, e.Bounds.Y,
             e.Bounds.Width,
@@ -257,7 +258,7 @@ namespace Display2DControls
 
             if (m_ShowTooltipAsExtraLine)
             {
-                e.Graphics.DrawString(ComboItem(e.Index).m_ToolTip, m_TitleComboBox.Font, brush,
+                e.Graphics.DrawString(comboItem.m_ToolTip, m_TitleComboBox.Font, brush,
                                                                 new RectangleF(offset + 2 + (int)(m_Pad * 3), e.Bounds.Y + e.Font.Height,
                                                                 e.Bounds.Width,
                                                                 e.Bounds.Height));
