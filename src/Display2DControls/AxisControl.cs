@@ -999,7 +999,7 @@ namespace Display2DControls
 				}
 			}
 
-			return returnObject as DisplayInterfaces.IAxisInterface;
+			return returnObject;
         }
 
 		#endregion

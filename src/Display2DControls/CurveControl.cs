@@ -1276,8 +1276,8 @@ namespace Display2DControls
             }
             else
             {
-                Top = (double)1;
-                Bottom = (double)10;
+                Top = 1;
+                Bottom = 10;
             }
 
             return ret;
@@ -1290,7 +1290,7 @@ namespace Display2DControls
         public bool GetXValueAtXPos(int XPos, out double XValue)
         {
             bool ret = false;
-            XValue = (double)0;
+            XValue = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
                 ret = m_CurveList[SelectedDataDisplayItemIndex].GetXValueAtXPos(XPos, out XValue); ;
@@ -1322,7 +1322,7 @@ namespace Display2DControls
         public bool GetYValueAtXPos(int XPos, out double YValue)
         {
             bool ret = false;
-            YValue = (double)0;
+            YValue = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
                 ret = m_CurveList[SelectedDataDisplayItemIndex].GetYValueAtXPos(XPos, out YValue); ;
@@ -1354,7 +1354,7 @@ namespace Display2DControls
         public bool GetYValueAtYPos(int YPos, out double YValue)
         {
             bool ret = false;
-            YValue = (double)0;
+            YValue = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
                 ret = m_CurveList[SelectedDataDisplayItemIndex].GetYValueAtYPos(YPos, out YValue);
@@ -1386,7 +1386,7 @@ namespace Display2DControls
         public bool GetYValueAtYPosMouseOver(int YPos, out double YValue)
         {
             bool ret = false;
-            YValue = (double)0;
+            YValue = 0;
 
             if (m_Stack == true)
             {
@@ -4863,8 +4863,8 @@ namespace Display2DControls
             // 
             // vScrollBarCurves
             // 
-            this.vScrollBarCurves.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.vScrollBarCurves.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.vScrollBarCurves.Location = new System.Drawing.Point(623, 0);
             this.vScrollBarCurves.Name = "vScrollBarCurves";
             this.vScrollBarCurves.Size = new System.Drawing.Size(17, 222);

@@ -74,7 +74,7 @@ namespace Display2DControls
 			m_AxisTitle = new AxisTitle();
 			m_AxisPen = new Pen(m_AxisColor);
 			m_TicPen = new Pen(m_TicColor, m_TicWidth);
-			m_Font = new Font("Microsoft Sans Serif", 10, FontStyle.Regular, GraphicsUnit.Point, ((System.Byte)(0)));
+			m_Font = new Font("Microsoft Sans Serif", 10, FontStyle.Regular, GraphicsUnit.Point, 0);
 			InitializeComponent();
 		}
 
@@ -619,16 +619,16 @@ namespace Display2DControls
 			//
 			if(m_First < m_Last)
 			{
-				x = (float)m_First;
-				yend = (float)m_Last;
+				x = m_First;
+				yend = m_Last;
 				delta = (float)(m_Last - m_First);
 				firstCond = true;
 				ascending = true;
 			}
 			else
 			{
-				x = (float)m_Last;
-				yend = (float)m_First;
+				x = m_Last;
+				yend = m_First;
 				delta = (float)(m_First - m_Last);
 				firstCond = false;
 				ascending = false;
@@ -681,13 +681,13 @@ namespace Display2DControls
 						}
 						BarX++;
 					}
-					tI -= (float)m_MinorInterval;
+					tI -= m_MinorInterval;
 					i++;
 					if (i >= m_MinorTics)
 						break;
 				}
 			}
-			tI = (float)m_FirstLabel;
+			tI = m_FirstLabel;
 			//
 			int counter = 0;
 			while(tI < yend || tI.CompareTo(yend) == 0)
@@ -767,7 +767,7 @@ namespace Display2DControls
 					}
 					if(!firstCond)
 					{
-						if(tI.CompareTo((float)m_LastLabel)==0)
+						if(tI.CompareTo(m_LastLabel)==0)
 						{
 							sValue = (float)(tI - m_LabelInterval * yScale);
 							BasicMathTools.ModF(sValue, out useTInc);
@@ -789,7 +789,7 @@ namespace Display2DControls
 				else if(!expExtLab)
 				{
 					Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits+2,m_ActSigDigits);
-					if(firstCond && isFirstInc || (!firstCond && tI.CompareTo((float)m_LastLabel)==0))
+					if(firstCond && isFirstInc || (!firstCond && tI.CompareTo(m_LastLabel)==0))
 					{
 						lastLabelCondition = true;
 						isFirstInc = false;
@@ -919,7 +919,7 @@ namespace Display2DControls
 								}
 								BarX++;
 							}
-							x1 += (float)m_MinorInterval;
+							x1 += m_MinorInterval;
 							if(x1 > yend || x1.CompareTo(yend) == 0)
 								break;		
 						}
@@ -927,7 +927,7 @@ namespace Display2DControls
 
 				}
 				isNegativeValue = false;
-				tI += (float)m_LabelInterval;
+				tI += m_LabelInterval;
 				tIncAdded= false;
 				expExtLab = false;
 				exponentFlag = false;
@@ -1005,16 +1005,16 @@ namespace Display2DControls
 			//
 			if(m_First < m_Last)
 			{
-				x = (float)m_First;
-				yend = (float)m_Last;
+				x = m_First;
+				yend = m_Last;
 				delta = (float)(m_Last - m_First);
 				firstCond = true;
 				ascending = true;
 			}
 			else
 			{
-				x = (float)m_Last;
-				yend = (float)m_First;
+				x = m_Last;
+				yend = m_First;
 				delta = (float)(m_First - m_Last);
 				firstCond = false;
 				ascending = false;
@@ -1069,7 +1069,7 @@ namespace Display2DControls
 						}
 						BarX++;
 					}
-					tI -= (float)m_MinorInterval;
+					tI -= m_MinorInterval;
 					i++;
 					if (i >= m_MinorTics)
 						break;
@@ -1078,7 +1078,7 @@ namespace Display2DControls
 			//
 			//------------------------------
 			//
-			tI = (float)m_FirstLabel;
+			tI = m_FirstLabel;
 			//
 			int counter = 0;
 			while(tI < yend || tI.CompareTo(yend) == 0)
@@ -1155,7 +1155,7 @@ namespace Display2DControls
 					}
 					if(!firstCond)
 					{
-						if(tI.CompareTo((float)m_LastLabel)==0)
+						if(tI.CompareTo(m_LastLabel)==0)
 						{
 							sValue = (float)(tI - m_LabelInterval * yScale);
 							BasicMathTools.ModF(sValue, out useTInc);
@@ -1177,7 +1177,7 @@ namespace Display2DControls
 				else if(!expExtLab)
 				{
 					Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,m_ActSigDigits);
-					if(firstCond && isFirstInc || (!firstCond && tI.CompareTo((float)m_LastLabel)==0))
+					if(firstCond && isFirstInc || (!firstCond && tI.CompareTo(m_LastLabel)==0))
 					{
 						lastLabelCondition = true;
 						isFirstInc = false;
@@ -1290,14 +1290,14 @@ namespace Display2DControls
 								}
 								BarX++;
 							}
-							x1 += (float)m_MinorInterval;
+							x1 += m_MinorInterval;
 							if(x1 > yend || x1.CompareTo(yend) == 0)
 								break;		
 						}
 					}
 				}
 				isNegativeValue = false;
-				tI += (float)m_LabelInterval;
+				tI += m_LabelInterval;
 				tIncAdded= false;
 				expExtLab = false;
 				isZero = false;
@@ -1406,14 +1406,14 @@ namespace Display2DControls
 			}//end of the for loop
 			if(m_First < m_Last || m_Last.CompareTo(m_First)==0)
 			{
-				g      = (float)m_First;
-				yEnd  = (float)m_Last;
+				g      = m_First;
+				yEnd  = m_Last;
 				delta  = (float)(m_Last - m_First);
 				firstCond = true;
 			}else
 			{
-				g      = (float)m_Last;
-				yEnd  = (float)m_First;
+				g      = m_Last;
+				yEnd  = m_First;
 				delta  = (float)(m_First - m_Last);
 				firstCond = false;
 			}
@@ -1431,9 +1431,9 @@ namespace Display2DControls
 					else yScale/=10;
 				}
 			}
-			float firstLablex = (float)(m_First);
+			float firstLablex = m_First;
 			firstValue = (int)(Math.Abs(firstLablex * Actuate) + m_LeftMargin);
-			int nextValue = (int)(Math.Abs((firstLablex +(float)m_MinorInterval) * Actuate) + m_LeftMargin);
+			int nextValue = (int)(Math.Abs((firstLablex + m_MinorInterval) * Actuate) + m_LeftMargin);
 			settledDistance = (float)Math.Abs((nextValue - firstValue) * 0.4f);
 
 			if(barY > settledDistance)
@@ -1475,7 +1475,7 @@ namespace Display2DControls
 						}
 						yOffset++;
 					}
-					tI -= (float)m_MinorInterval;
+					tI -= m_MinorInterval;
 					i++;
 					if (i >= m_MinorTics)
 						break;
@@ -1497,7 +1497,7 @@ namespace Display2DControls
 			//
 			isFirstInc = true;
 			didBoundaryCheck = false;
-			tI = (float)m_FirstLabel;
+			tI = m_FirstLabel;
 			if(Math.Abs(tI - yEnd) < 1.0f)
 			{
 				tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
@@ -1594,7 +1594,7 @@ namespace Display2DControls
 						}
 						else
 						{
-							lastLabelFrac = (float)m_LastLabel;
+							lastLabelFrac = m_LastLabel;
 						}
 						if(tIFrac.CompareTo(lastLabelFrac)==0)
 						{
@@ -1686,7 +1686,7 @@ namespace Display2DControls
 								}
 								yOffset++;
 							}
-							x1 += (float)m_MinorInterval;
+							x1 += m_MinorInterval;
 							if(x1 > yEnd)
 								break;		
 						}
@@ -1695,7 +1695,7 @@ namespace Display2DControls
 				//
 				//--------------------------
 				//
-				tI += (float)m_LabelInterval;
+				tI += m_LabelInterval;
 				flagNegValue = false;
 				tIncAdded = false;
 				expExtLab = false;
@@ -1900,8 +1900,8 @@ namespace Display2DControls
 				m_MinorTics = 5;
 			}
 			else m_MinorTics = 4;
-			m_MinorInterval = lValue1/(float)m_MinorTics;
-			valuef = (float)m_FirstLabel;
+			m_MinorInterval = lValue1/m_MinorTics;
+			valuef = m_FirstLabel;
 			if(Math.Abs(valuef - startval) < 1.0f)
 			{
 				valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);  
@@ -1909,7 +1909,7 @@ namespace Display2DControls
 				j = 0;
 				while(valuefFrac.CompareTo(startvalFrac)==0 || valuef < startval)
 				{
-					valuef += (float)m_LabelInterval;
+					valuef += m_LabelInterval;
 					valuefFrac = (float)BasicMathTools.ModF(valuef, out valuefWhole);
 
 					if(j++ >= Int16.MaxValue)
@@ -1921,12 +1921,12 @@ namespace Display2DControls
 				j = 0;
 				while(valuef < startval || valuef.CompareTo(startval)==0)
 				{
-					valuef += (float)m_LabelInterval;
+					valuef += m_LabelInterval;
 					if(j++ >= Int16.MaxValue)
 						break;
 				}
 			}
-			valuef -= (float)m_LabelInterval;
+			valuef -= m_LabelInterval;
 			m_LastLabel = valuef;
 			if(Math.Abs(m_FirstLabel) < Math.Abs(valuef))
 			{
@@ -2005,7 +2005,7 @@ namespace Display2DControls
 						ISD = 10;
 						aboveZero = false;
 					}
-					iSD = (float)m_LabelInterval;
+					iSD = m_LabelInterval;
 					if(shorVar1.CompareTo(0)!= 0)
 					{
 						logValue = (float)Math.Log10(shorVar1);
@@ -2121,7 +2121,7 @@ namespace Display2DControls
 				startval = nfEnd;
 				lowval = nfStart;
 			}
-			float c = val1/(float)maxvalue; 
+			float c = val1/maxvalue; 
 			if(c > 0)
 			{
 				WholeDigits = (float)Math.Log10(c);
@@ -2181,7 +2181,7 @@ namespace Display2DControls
 			}
 			else m_MinorTics = 4;
 			m_MinorInterval = lValue1/m_MinorTics;
-			valuef = (float)m_FirstLabel;
+			valuef = m_FirstLabel;
 			i = 0;
 			while(valuef < startval || valuef.CompareTo(startval)==0)
 			{
@@ -2263,7 +2263,7 @@ namespace Display2DControls
 					{
 						ISD = 10;
 					}
-					lValue1 = (float)m_LabelInterval;
+					lValue1 = m_LabelInterval;
 					if(shorVar1.CompareTo(0)!= 0)
 					{
 						realWholeDigits = (float)Math.Log10(shorVar1);

@@ -647,16 +647,16 @@ namespace Display2DControls
 
 			if(m_First < m_Last)
 			{
-				fVal		  = (float)m_First;
-				fVal2		  = (float)m_Last;
+				fVal		  = m_First;
+				fVal2		  = m_Last;
 				fYrange		  = (float)(m_Last - m_First);
 				firstMantissa = true;
 				needVertcalAxis = true;
 			}
 			else
 			{
-				fVal		  = (float)m_Last;
-				fVal2		  = (float)m_First;
+				fVal		  = m_Last;
+				fVal2		  = m_First;
 				fYrange		  = (float)(m_First - m_Last);
 				firstMantissa = false;
 				needVertcalAxis = false;
@@ -664,7 +664,7 @@ namespace Display2DControls
 			if(fYrange.CompareTo(0.0F)==0)
 				fPixPerUnit = (float)(1.0f);
 			else
-				fPixPerUnit = (float)((float)yStart/fYrange);
+				fPixPerUnit = (float)(yStart/fYrange);
 
 			if(m_First >= m_Last)
 			{
@@ -683,14 +683,14 @@ namespace Display2DControls
 				}
 			}
 
-			dVal = (double)m_First;
+			dVal = m_First;
 			int iMajorPos = yStart - (int)(Math.Abs(((double)dVal)*fPixPerUnit))+m_TopMargin;
 			dVal += m_MinorInterval;
 			int iMinorPos = yStart - (int)(Math.Abs(((double)dVal)*fPixPerUnit))+m_TopMargin;
 
 			double fTest = (float)Math.Abs((iMajorPos - iMinorPos)*0.4F);
 
-			if((float)Points2SkipOut > fTest)
+			if(Points2SkipOut > fTest)
 			{
 				minorTicsOk = false;
 			}
@@ -717,7 +717,7 @@ namespace Display2DControls
 						Points2SkipIn++;
 					}
 
-					fTemp -= (float)m_MinorInterval;
+					fTemp -= m_MinorInterval;
 					n++;
 					if(n >= m_MinorTics)
 						break;
@@ -757,7 +757,7 @@ namespace Display2DControls
 							exponentStr = m_Exponent.ToString();
 						}
 					}
-					if((needVertcalAxis == false) && (fTemp2.CompareTo((float)((float)m_LastLabel*fExpon)) == 0))
+					if((needVertcalAxis == false) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
 					{
 						needExponent = true;
 						fTemp2 = 10.0f;
@@ -795,7 +795,7 @@ namespace Display2DControls
 					}
 					if(needVertcalAxis == false)
 					{
-						if(fTemp.CompareTo((float)m_LastLabel) == 0)
+						if(fTemp.CompareTo(m_LastLabel) == 0)
 						{
 							fTemp2 = (float)(fTemp - m_LabelInterval*fExpon);
 							BasicMathOperations.BasicMathTools.ModF((double)fTemp2,out dTemp);
@@ -826,7 +826,7 @@ namespace Display2DControls
 						tempStr.AppendFormat("{{0,{0}:F{1}}}",(m_TotalDigits+2),m_ActSigDigits);
 						valueFormat = tempStr.ToString();
 						if((needVertcalAxis && firstMantissa) ||
-							((needVertcalAxis == false) && fTemp.CompareTo((float)m_LastLabel) == 0))
+							((needVertcalAxis == false) && fTemp.CompareTo(m_LastLabel) == 0))
 						{
 							sizeOfLabelOk = true;
 							firstMantissa = false;
@@ -871,7 +871,7 @@ namespace Display2DControls
 							yoff = (m_Location.Y + m_Height) - m_Font.Height;
 						if(needExponent == true)
 							minPos -= (int)dc.MeasureString(exponentStr,m_Font).Width;
-						dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,(float)yoff,format);
+						dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
 						sizeOfLabelOk = false;
 						if(needVertcalAxis == true)
 							lastLabelPos = yoff - (int)SStringhlen.Height;
@@ -882,13 +882,13 @@ namespace Display2DControls
 						{
 							if(yoff < lastLabelPos)
 							{
-								dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,(float)yoff,format);
+								dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
 								lastLabelPos = yoff - (int)SStringhlen.Height;
 							}
 						}
 						else if((yoff > lastLabelPos) && (yoff+(int)SStringhlen.Height < lastMaxPos))
 						{
-							dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,(float)yoff,format);
+							dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
 							lastLabelPos = yoff + (int)SStringhlen.Height;
 						}
 					}
@@ -918,14 +918,14 @@ namespace Display2DControls
 								Points2SkipIn++;
 							}
 
-							fMinor += (float)m_MinorInterval;
+							fMinor += m_MinorInterval;
 							if((fMinor > fVal2) || (fMinor.CompareTo(fVal2) == 0))
 								break;
 						}
 					}
 				}
 				needMantissa = false;
-				fTemp += (float)m_LabelInterval;
+				fTemp += m_LabelInterval;
 				needExponent = false;
 				exponentDrawn = false;
 				maxExponent = true;
@@ -1024,22 +1024,22 @@ namespace Display2DControls
 			
 			if((m_First < m_Last) || (m_Last.CompareTo(m_First) == 0))
 			{
-				fVal		  = (float)m_First;
-				fVal2		  = (float)m_Last;
+				fVal		  = m_First;
+				fVal2		  = m_Last;
 				fx			  = (float)(m_Last - m_First);
 				needVertcalAxis = true;
 			}
 			else
 			{
-				fVal		  = (float)m_Last;
-				fVal2		  = (float)m_First;
+				fVal		  = m_Last;
+				fVal2		  = m_First;
 				fx			  = (float)(m_First - m_Last);
 				needVertcalAxis = false;
 			}
 			if(fx.CompareTo(0.0F) == 0)
 				fScale = (float)1.0;
 			else
-				fScale = (float)((float)m_PixelWidth/fx);
+				fScale = (float)(m_PixelWidth/fx);
 
 			fExpon = 1.0F;
 			if(m_Exponent != 0)
@@ -1060,7 +1060,7 @@ namespace Display2DControls
 			float fTicSpace = (float)Math.Abs(((int)(Math.Abs((dVal + m_MinorInterval)*fScale) + m_LeftMargin) - xpos)*0.4F);
 			
 			// find out if there is room in the axis to draw the little tics
-			if((float)Points2SkipOut > fTicSpace)
+			if(Points2SkipOut > fTicSpace)
 			{
 				minorTicsOk = false;
 			}
@@ -1098,7 +1098,7 @@ namespace Display2DControls
 						Points2SkipIn++;
 					}
 
-					fTemp -= (float)m_MinorInterval;
+					fTemp -= m_MinorInterval;
 					n++;
 					if(n >= m_MinorTics)
 						break;
@@ -1169,7 +1169,7 @@ namespace Display2DControls
 						}
 					}
 
-					if((!needVertcalAxis) && (fTemp2.CompareTo((float)((float)m_LastLabel*fExpon)) == 0))
+					if((!needVertcalAxis) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
 					{
 						needExponent = true;
 						fTemp2 = 10.0f;
@@ -1203,14 +1203,14 @@ namespace Display2DControls
 					}
 					if(!needVertcalAxis)
 					{
-						if(Math.Abs(fTemp - (float)m_LastLabel)<1.0)
+						if(Math.Abs(fTemp - m_LastLabel)<1.0)
 						{
-							fx = (float)BasicMathOperations.BasicMathTools.ModF((double)m_LastLabel,out fSmallestValue);
+							fx = (float)BasicMathOperations.BasicMathTools.ModF(m_LastLabel,out fSmallestValue);
 						}
 
 						else
 						{
-							fx = (float)m_LastLabel;
+							fx = m_LastLabel;
 						}
 						if(fLabel.CompareTo(fx) == 0)
 						{
@@ -1294,14 +1294,14 @@ namespace Display2DControls
 								Points2SkipIn++;
 							}
 
-							fMinor += (float)m_MinorInterval;
+							fMinor += m_MinorInterval;
 							if(fMinor > fVal2)
 								break;
 						}
 					}
 				}
 				needMantissa = false;
-				fTemp += (float)m_LabelInterval;
+				fTemp += m_LabelInterval;
 				needExponent = false;
 				exponentDrawn = false;
 				negative = false;
@@ -1503,7 +1503,7 @@ namespace Display2DControls
 
 			m_MinorInterval = Base/m_MinorTics;
 
-			start2 = (float)m_FirstLabel;
+			start2 = m_FirstLabel;
 			//	CREATE Effective label that accounts for the Resolution of float values.
 			if(Math.Abs(start2 - max)<1.0)
 			{
@@ -1513,7 +1513,7 @@ namespace Display2DControls
 				int i2 = 0;
 				while((pow.CompareTo(Base) == 0) || (start2 < max))
 				{
-					start2 += (float)m_LabelInterval;
+					start2 += m_LabelInterval;
 					pow = (float)(BasicMathOperations.BasicMathTools.ModF((double)start2,out dexp));
 					if(i2++ >= Int16.MaxValue)
 						break;
@@ -1524,13 +1524,13 @@ namespace Display2DControls
 				int i2 = 0;
 				while((start2 < max) || (start2.CompareTo(max) == 0))
 				{
-					start2 += (float)m_LabelInterval;
+					start2 += m_LabelInterval;
 					if(i2++ >= Int16.MaxValue)
 						break;
 				}
 			}
 
-			start2 -= (float)(m_LabelInterval);
+			start2 -= m_LabelInterval;
 			m_LastLabel    = start2;
 
 			if(Math.Abs(m_FirstLabel) < Math.Abs(start2))
@@ -1546,8 +1546,8 @@ namespace Display2DControls
 
 			if((base_start.CompareTo((float) 0.0) != 0))
 			{
-				base_start  += (float)float.Epsilon;
-				diff        += (float)float.Epsilon;
+				base_start  += float.Epsilon;
+				diff        += float.Epsilon;
 			}
 
 			if(m_SigDigits != -1)
@@ -1621,11 +1621,11 @@ namespace Display2DControls
 				}
 				else
 				{
-					cval    = (float)(10);
+					cval    = 10;
 					gt      = false;
 				}
 
-				inc = (float)m_LabelInterval;
+				inc = m_LabelInterval;
 
 				if(base_start.CompareTo((float) 0.0) == 0)
 				{
@@ -1825,7 +1825,7 @@ namespace Display2DControls
 
 			m_MinorInterval = Base/m_MinorTics;
 
-			start = (float)m_FirstLabel;
+			start = m_FirstLabel;
 
 			i2 = 0;
 			while((start < max) || (start.CompareTo(max) == 0))
@@ -1922,10 +1922,10 @@ namespace Display2DControls
 				}
 				else
 				{
-					cval    = (float)(10);
+					cval    = 10;
 				}
 
-				inc = (float)m_LabelInterval;
+				inc = m_LabelInterval;
 
 				if(base_start.CompareTo((float) 0.0) == 0)
 				{

@@ -66,7 +66,7 @@ namespace Display2DControls
             m_AxisTitle = new AxisTitle();
             m_AxisPen = new Pen(m_AxisColor);
             m_TicPen = new Pen( m_TicColor, m_TicWidth );
-            m_Font = new Font( "Microsoft Sans Serif", 10, FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ( (byte) ( 0 ) ) );
+            m_Font = new Font( "Microsoft Sans Serif", 10, FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0 );
             InitializeComponent();
 
             m_SpanInSeconds = new int[MAX_NUM_TIME_INT];
@@ -126,7 +126,7 @@ namespace Display2DControls
         {
             if ( this.OnAxisComponentChangeHandler != null )
             {
-                this.OnAxisComponentChangeHandler( (IAxisInterface) ( this ) );
+                this.OnAxisComponentChangeHandler( this );
             }
             return true;
         }
@@ -161,7 +161,7 @@ namespace Display2DControls
         public bool CloneTo( out IAxisInterface AxisObject )
         {
             bool status = false;
-            AxisObject = (IAxisInterface) new TimeAxis();
+            AxisObject = new TimeAxis();
             if ( AxisObject != null )
             {
                 status = CopyTo( AxisObject );
@@ -214,7 +214,7 @@ namespace Display2DControls
             if ( m_AxisType == DisplayAxisTypes.Horizontal )
             {
                 SizeF text = dc.MeasureString( "10000.00", m_Font );
-                MinimumHeight = (int) m_LargeTic +  4;
+                MinimumHeight = m_LargeTic +  4;
                 if ( m_ShowAxisTitle )
                 {
                     MinimumHeight += (int) text.Height;
@@ -580,7 +580,7 @@ namespace Display2DControls
             }
             m_TextSize = dc.MeasureString( "S", m_Font );
 
-            dc.FillRectangle( m_BkgBrush, (int) m_Location.X, (int) m_Location.Y, (int) m_Width, (int) m_Height );
+            dc.FillRectangle( m_BkgBrush, m_Location.X, m_Location.Y, m_Width, m_Height );
 
             if ( HorzSpan < 0 )
             {
@@ -595,7 +595,7 @@ namespace Display2DControls
 
             for ( int i=0; i<m_BarWidth; i++ )
             {
-                dc.DrawLine( m_AxisPen, (int) x, (int) (int) y, (int) ( xmax ), (int) y );
+                dc.DrawLine( m_AxisPen, x, y, xmax, y );
                 y++;
             }
 
@@ -618,7 +618,7 @@ namespace Display2DControls
             if ( TimeFormat == AxisTimeFormats.Minute )
             {
                 OldTickCtr = OldTickCtr = ItemTime.Minute;
-                while ( ( (double) n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Minute == OldTickCtr ) )
+                while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Minute == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
                 }
@@ -626,7 +626,7 @@ namespace Display2DControls
             else if ( ( TimeFormat == AxisTimeFormats.Hour_Minute ) || ( TimeFormat == AxisTimeFormats.Date_Time ) )
             {
                 OldTickCtr = OldTickCtr = ItemTime.Hour;
-                while ( ( (double) n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Hour == OldTickCtr ) )
+                while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Hour == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
                 }
@@ -634,7 +634,7 @@ namespace Display2DControls
             else if ( TimeFormat == AxisTimeFormats.Date_Day )
             {
                 OldTickCtr = ItemTime.Day;
-                while ( ( (double) n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Day == OldTickCtr ) )
+                while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Day == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
                 }
@@ -642,7 +642,7 @@ namespace Display2DControls
             else if ( ( TimeFormat == AxisTimeFormats.Date_Mon ) || ( TimeFormat == AxisTimeFormats.Date_Year ) )
             {
                 OldTickCtr = ItemTime.Month;
-                while ( ( (double) n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Month == OldTickCtr ) )
+                while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Month == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
                 }
@@ -672,7 +672,7 @@ namespace Display2DControls
             }
 
             ItemIndex = 1;
-            int xpos = (int) ( ( (double) ( ItemIndex * TickInterval ) - (double) FirstTime.Second ) / ViewSpan.TotalSeconds * HorzSpan );
+            int xpos = (int) ( ( (double) ( ItemIndex * TickInterval ) - FirstTime.Second ) / ViewSpan.TotalSeconds * HorzSpan );
             xpos = xpos + xmin;
             int LastTextPosition = xmin - TextWidth / 2 + 3;
             if ( m_ShowMinorTics )
@@ -686,14 +686,14 @@ namespace Display2DControls
                     dc.DrawLine( m_TicPen, xpos, ymin, xpos, ymin + m_MinorTicHeight );
                 }
                 ItemTime = FirstTime.AddSeconds( ItemIndex * TickInterval );
-                if ( (int) (Math.Abs( ItemIndex - MajorTickCtr ) ) % MajorTicInterval == 0)
+                if ( Math.Abs( ItemIndex - MajorTickCtr ) % MajorTicInterval == 0)
                 {
                     if ( m_ShowMajorTics )
                     {
                         dc.DrawLine( m_TicPen, xpos, ymin, xpos, ymin + m_MajorTicHeight );
                     }
                 }
-                if ( ( (int) (Math.Abs( ItemIndex - MajorTickCtr ) ) % MajorTicInterval == 0 ) && ( xpos - LastTextPosition >= TextWidth ) )
+                if ( ( Math.Abs( ItemIndex - MajorTickCtr ) % MajorTicInterval == 0 ) && ( xpos - LastTextPosition >= TextWidth ) )
                 {
                     if ( ( TimeFormat == AxisTimeFormats.Date_Mon ) || ( TimeFormat == AxisTimeFormats.Date_Day ) )
                     {
@@ -722,7 +722,7 @@ namespace Display2DControls
                     }
                 }
                 ItemIndex++;
-                xpos = (int) ( ( (double) ( ItemIndex * TickInterval ) - (double) FirstTime.Second ) / ViewSpan.TotalSeconds * HorzSpan );
+                xpos = (int) ( ( (double) ( ItemIndex * TickInterval ) - FirstTime.Second ) / ViewSpan.TotalSeconds * HorzSpan );
                 xpos = xpos + xmin;
             }
             return true;

@@ -115,8 +115,8 @@ namespace Display2DControls
             this.toolTip1.UseAnimation = true;
 
             this.m_TitleComboBox = new System.Windows.Forms.ComboBox();
-            this.m_TitleComboBox.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left)
-                        | AnchorStyles.Right));
+            this.m_TitleComboBox.Anchor = (AnchorStyles.Top | AnchorStyles.Left)
+                        | AnchorStyles.Right;
             this.m_TitleComboBox.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
             this.m_TitleComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.m_TitleComboBox.FormattingEnabled = true;
@@ -259,7 +259,7 @@ namespace Display2DControls
             if (m_ShowTooltipAsExtraLine)
             {
                 e.Graphics.DrawString(comboItem.m_ToolTip, m_TitleComboBox.Font, brush,
-                                                                new RectangleF(offset + 2 + (int)(m_Pad * 3), e.Bounds.Y + e.Font.Height,
+                                                                new RectangleF(offset + 2 + m_Pad * 3, e.Bounds.Y + e.Font.Height,
                                                                 e.Bounds.Width,
                                                                 e.Bounds.Height));
             }

@@ -219,9 +219,9 @@ namespace Display2DControls
 			XValue = 0.0;
 			if(m_Width > 0) 
 			{
-				double M = (m_RightValue - m_LeftValue) / ((double) m_Width);
-				double B = m_RightValue - M * (double) m_Width;
-				XValue = (double)XPos * M + B;
+				double M = (m_RightValue - m_LeftValue) / m_Width;
+				double B = m_RightValue - M * m_Width;
+				XValue = XPos * M + B;
 				Success = true;
 			}
 			return Success;
@@ -523,9 +523,9 @@ namespace Display2DControls
 			YValue = 0.0;
 			if(Height > 0) 
 			{
-				double M = (m_BottomValue - m_TopValue) / ((double) m_Height);
-				double B = m_BottomValue - M * (double) m_Height;
-				YValue = (double)YPos * M + B;
+				double M = (m_BottomValue - m_TopValue) / m_Height;
+				double B = m_BottomValue - M * m_Height;
+				YValue = YPos * M + B;
 				Success = true;
 			}
 			return Success;
@@ -544,8 +544,8 @@ namespace Display2DControls
 			YPosUncorrected = 0;
 			if(m_Height > 0) 
 			{
-				double M = (m_BottomValue - m_TopValue) / ((double) m_Height);
-				double B = m_BottomValue - M * (double) m_Height;
+				double M = (m_BottomValue - m_TopValue) / m_Height;
+				double B = m_BottomValue - M * m_Height;
 				YPos = (int) ((YValue - B) / M);
 				YPosUncorrected = YPos;
 				if (YPos < m_Location.Y)
@@ -572,11 +572,11 @@ namespace Display2DControls
 			YValue = 0.0;
 			if (Height > 0) 
 			{
-				double M = (m_BottomValue - m_TopValue) / ((double) m_Height);
-				double B = m_BottomValue - M * (double) m_Height;
+				double M = (m_BottomValue - m_TopValue) / m_Height;
+				double B = m_BottomValue - M * m_Height;
 
 
-				YValue = (double)YPos * M + B;
+				YValue = YPos * M + B;
 				Success = true;
 			}
 
@@ -596,8 +596,8 @@ namespace Display2DControls
 			XPosUncorrected = XPos;
 			if(m_Width > 0) 
 			{
-				double M = (m_RightValue - m_LeftValue) / ((double) m_Width);
-				double B = m_RightValue - M * (double) m_Width;
+				double M = (m_RightValue - m_LeftValue) / m_Width;
+				double B = m_RightValue - M * m_Width;
 				XPos = (int) ((XValue - B) / M);
 				XPosUncorrected = XPos;
 				if (XPos < m_Location.X)
@@ -782,8 +782,8 @@ namespace Display2DControls
 		{
 			bool InTitle = false;
 
-			float XFloat = (float) X;
-			float YFloat = (float) Y;
+			float XFloat = X;
+			float YFloat = Y;
 
 			if(XFloat > m_TitleLocation.X && (XFloat <= (m_TitleLocation.X + m_TitleSize.Width))
 				&& YFloat > m_TitleLocation.Y && YFloat < (m_TitleLocation.Y + m_TitleSize.Height))
