@@ -559,11 +559,11 @@ namespace Display2DControls
 			int maxyvalue = 0;
 			int labelX = 0;
 			int	BarX, BarY, BarHalf, i, j;
-			int	xpos, ypos, xpos1;
+			int	xpos, ypos;
 			int	maxy;
 			double yScale = 1.0;
 			float	x, yend, delta;
-			float	mActuate;
+			float	pixelsPerUnit;
 			float	tI;
 			float	sValue;
 			String Format;
@@ -571,8 +571,8 @@ namespace Display2DControls
 			String Format_SignifExp = "";
 			double  useTInc = 0;
 			int yMinor;
-			float d4=m_Font.FontFamily.GetCellAscent(m_Font.Style);
-		    int d5=(int)(m_Font.Size*d4/m_Font.FontFamily.GetEmHeight(m_Font.Style)); 
+			float ascent=m_Font.FontFamily.GetCellAscent(m_Font.Style);
+		    int fontAscent=(int)(m_Font.Size*ascent/m_Font.FontFamily.GetEmHeight(m_Font.Style)); 
 			StringFormat format = StringFormat.GenericTypographic;
 			bool	xValueIsVeryClose = BasicMathTools.Compare(m_First, m_Last, 0.0001);
 			if(BasicMathTools.IsNanOrInfinity(m_First) || BasicMathTools.IsNanOrInfinity(m_Last))
@@ -635,12 +635,12 @@ namespace Display2DControls
 			}
 
 			if(delta.CompareTo(0)==0)
-				mActuate=1;
+				pixelsPerUnit=1;
 			else 
-				mActuate = maxy/delta;
+				pixelsPerUnit = maxy/delta;
 			if(m_First >= m_Last)
 			{
-				maxyvalue=maxy-(int)(Math.Abs((m_First-m_LastLabel)*mActuate))+m_TopMargin;
+				maxyvalue=maxy-(int)(Math.Abs((m_First-m_LastLabel)*pixelsPerUnit))+m_TopMargin;
 			}
 			yScale = 1.0;
 			if(m_Exponent != 0)
@@ -653,9 +653,9 @@ namespace Display2DControls
 				}
 			}
 			double tmpIter = m_First;
-			int firstVal = maxy - (int)Math.Abs(tmpIter * mActuate) + m_TopMargin;
+			int firstVal = maxy - (int)Math.Abs(tmpIter * pixelsPerUnit) + m_TopMargin;
 			tmpIter += m_MinorInterval;
-			int nextVal = maxy - (int)Math.Abs(tmpIter * mActuate) + m_TopMargin;
+			int nextVal = maxy - (int)Math.Abs(tmpIter * pixelsPerUnit) + m_TopMargin;
 			double settledDistance = (float)Math.Abs((firstVal - nextVal)*.4f);
 
 			if(BarY>settledDistance)
@@ -669,15 +669,14 @@ namespace Display2DControls
 				while (tI > x || tI.CompareTo(x) == 0)
 				{
 					xpos = m_Location.X+m_Width;
-					ypos = maxy - (int)Math.Abs((m_First - tI) * mActuate) +m_TopMargin
+					ypos = maxy - (int)Math.Abs((m_First - tI) * pixelsPerUnit) +m_TopMargin
 						+ m_Location.Y;
 					BarX = BarHalf * -1;
 					for (j = 0; j < BarY; j++)
 					{
-						xpos1 = 0;
 						if (m_ShowMinorTics)
 						{
-							dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,xpos-m_MinorTicHeight,ypos+BarX);
+							dc.DrawLine(m_TicPen,xpos,ypos+BarX,xpos-m_MinorTicHeight,ypos+BarX);
 						}
 						BarX++;
 					}
@@ -695,7 +694,7 @@ namespace Display2DControls
 				if(tI < 0)
 					isNegativeValue = true;
 				xpos = m_Location.X+m_Width;
-				ypos = maxy - (int)Math.Abs((m_First - tI) * mActuate) +m_TopMargin
+				ypos = maxy - (int)Math.Abs((m_First - tI) * pixelsPerUnit) +m_TopMargin
 					+ m_Location.Y;
 
 				if(ypos == (m_Location.Y+ m_Height))
@@ -706,10 +705,9 @@ namespace Display2DControls
 				BarX = BarHalf * -1;
 				for (j = 0; j < BarY; j++)
 				{
-					xpos1 = 0;
 					if (m_ShowMajorTics)
 					{
-						dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,xpos-m_MajorTicHeight,ypos+BarX);
+						dc.DrawLine(m_TicPen,xpos,ypos+BarX,xpos-m_MajorTicHeight,ypos+BarX);
 					}
 					BarX++;
 				}
@@ -745,8 +743,8 @@ namespace Display2DControls
 					if(firstCond)
 					{
 						double diff = (double)Math.Round((double)sValue) - System.Math.Round((double)sValue,m_ActSigDigits);
-						bool bLV01 = (diff < 1.0E-10 && diff > -1.0E-10 ? true : false);
-						if(isFirstInc || bLV01)
+						bool isWholeValue = diff < 1.0E-10 && diff > -1.0E-10;
+						if(isFirstInc || isWholeValue)
 						{
 							sValue = (float)(tI + m_LabelInterval * yScale);
 							BasicMathTools.ModF(sValue, out useTInc);
@@ -891,7 +889,7 @@ namespace Display2DControls
 							tmpFont = new Font(m_Font.FontFamily,m_Font.Size-1,FontStyle.Bold);
 						}
 						labelX = xpos - (int)(dc.MeasureString(Format_SignifExp, tmpFont)).Width;
-						dc.DrawString(Format_SignifExp, tmpFont, m_TextBrush, labelX - m_LabelOffset-m_MajorTicHeight, ypos-d5/2, format);
+						dc.DrawString(Format_SignifExp, tmpFont, m_TextBrush, labelX - m_LabelOffset-m_MajorTicHeight, ypos-fontAscent/2, format);
 					}
 
 				}
@@ -906,15 +904,14 @@ namespace Display2DControls
 						for (i = 1; i < m_MinorTics; i++)
 						{
 							xpos = m_Location.X+m_Width;
-							ypos = maxy - (int)Math.Abs((m_First-x1) * mActuate)
+							ypos = maxy - (int)Math.Abs((m_First-x1) * pixelsPerUnit)
 								+ m_TopMargin + m_Location.Y;
 							BarX = BarHalf * -1;
 							for (j = 0; j < BarY; j++)
 							{
-								xpos1 = 0;
 								if (m_ShowMinorTics)
 								{
-									dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,
+									dc.DrawLine(m_TicPen,xpos,ypos+BarX,
 										xpos-m_MinorTicHeight,ypos+BarX);
 								}
 								BarX++;
@@ -962,11 +959,11 @@ namespace Display2DControls
 			int maxyvalue = 0;
 			int labelX = 0;
 			int	BarX, BarY, BarHalf, i, j;
-			int	xpos, ypos, xpos1;
+			int	xpos, ypos;
 			int	maxy;
 			double	yScale = 1.0f;
 			float	x, yend, delta;
-			float	mActuate;
+			float	pixelsPerUnit;
 			float	tI;
 			float	sValue;
 			String Format;
@@ -975,8 +972,8 @@ namespace Display2DControls
 			double  useTInc = 0;
 			int yMinor;
 			StringFormat format = StringFormat.GenericTypographic;
-			float d4=m_Font.FontFamily.GetCellAscent(m_Font.Style);
-		    int d5=(int)(m_Font.Size*d4/m_Font.FontFamily.GetEmHeight(m_Font.Style)); 
+			float ascent=m_Font.FontFamily.GetCellAscent(m_Font.Style);
+		    int fontAscent=(int)(m_Font.Size*ascent/m_Font.FontFamily.GetEmHeight(m_Font.Style)); 
 		
 			CalculateYIntervalInfo(dc, m_First, m_Last);
 			dc.FillRectangle(m_BkgBrush,m_Location.X,m_Location.Y,m_Width
@@ -1021,12 +1018,12 @@ namespace Display2DControls
 			}
 
 			if(delta.CompareTo(0)==0)
-				mActuate=1;
+				pixelsPerUnit=1;
 			else 
-				mActuate = maxy/delta;
+				pixelsPerUnit = maxy/delta;
 			if(m_First >= m_Last)
 			{
-				maxyvalue=maxy-(int)(Math.Abs((m_First-m_LastLabel)*mActuate))+m_TopMargin;
+				maxyvalue=maxy-(int)(Math.Abs((m_First-m_LastLabel)*pixelsPerUnit))+m_TopMargin;
 			}
 			yScale = 1.0f;
 			if(m_Exponent != 0)
@@ -1039,9 +1036,9 @@ namespace Display2DControls
 				}
 			}
 			double tmpIter = m_First;
-			int firstVal = maxy - (int)(Math.Abs(tmpIter * mActuate)) + m_TopMargin;
+			int firstVal = maxy - (int)(Math.Abs(tmpIter * pixelsPerUnit)) + m_TopMargin;
 			tmpIter += m_MinorInterval;
-			int nextVal = maxy - (int)(Math.Abs(tmpIter * mActuate)) + m_TopMargin;
+			int nextVal = maxy - (int)(Math.Abs(tmpIter * pixelsPerUnit)) + m_TopMargin;
 			double settledDistance = (float)Math.Abs((firstVal - nextVal)*.4f);
 
 			if(BarY>settledDistance)
@@ -1058,14 +1055,13 @@ namespace Display2DControls
 				while (tI > x || tI.CompareTo(x) == 0)
 				{
 					xpos = m_Location.X;
-					ypos = maxy - (int)Math.Abs((m_First - tI) * mActuate) + m_TopMargin + m_Location.Y;
+					ypos = maxy - (int)Math.Abs((m_First - tI) * pixelsPerUnit) + m_TopMargin + m_Location.Y;
 					BarX = BarHalf * -1;
 					for (j = 0; j < BarY; j++)
 					{
-						xpos1 = 0;
 						if (m_ShowMinorTics)
 						{
-							dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,xpos+m_MinorTicHeight,ypos+BarX);
+							dc.DrawLine(m_TicPen,xpos,ypos+BarX,xpos+m_MinorTicHeight,ypos+BarX);
 						}
 						BarX++;
 					}
@@ -1087,7 +1083,7 @@ namespace Display2DControls
 					isNegativeValue = true;
 
 				xpos = m_Location.X;
-				ypos = maxy - (int)Math.Abs((m_First - tI) * mActuate)+m_TopMargin + m_Location.Y;
+				ypos = maxy - (int)Math.Abs((m_First - tI) * pixelsPerUnit)+m_TopMargin + m_Location.Y;
 
 				if(ypos == (m_Location.Y+ m_Height))
 				{
@@ -1097,10 +1093,9 @@ namespace Display2DControls
 				BarX = BarHalf * -1;
 				for (j = 0; j < BarY; j++)
 				{
-					xpos1 = 0;
 					if (m_ShowMajorTics)
 					{
-						dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,xpos+m_MajorTicHeight,ypos+BarX);
+						dc.DrawLine(m_TicPen,xpos,ypos+BarX,xpos+m_MajorTicHeight,ypos+BarX);
 					}
 					BarX++;
 				}
@@ -1262,7 +1257,7 @@ namespace Display2DControls
 					if(expExtLab)
 					{
 						labelX = xpos + (int)(dc.MeasureString(Format_Exp, m_Font)).Width;
-						dc.DrawString(Format_SignifExp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight,ypos-d5/2, format);
+						dc.DrawString(Format_SignifExp, m_Font, m_TextBrush, labelX+ m_LabelOffset+m_MajorTicHeight,ypos-fontAscent/2, format);
 	
 					}
 				}
@@ -1277,15 +1272,14 @@ namespace Display2DControls
 						for (i = 1; i < m_MinorTics; i++)
 						{
 							xpos = m_Location.X;
-							ypos = maxy - (int)Math.Abs((m_First-x1) * mActuate)+m_TopMargin
+							ypos = maxy - (int)Math.Abs((m_First-x1) * pixelsPerUnit)+m_TopMargin
 								+ m_Location.Y;
 							BarX = BarHalf * -1;
 							for (j = 0; j < BarY; j++)
 							{
-								xpos1 = 0;
 								if (m_ShowMinorTics)
 								{
-									dc.DrawLine(m_TicPen,xpos1+xpos,ypos+BarX,
+									dc.DrawLine(m_TicPen,xpos,ypos+BarX,
 										xpos+m_MinorTicHeight,ypos+BarX);
 								}
 								BarX++;
@@ -1330,12 +1324,12 @@ namespace Display2DControls
 
 			int prevoiusLabel = 0; 
 			int intYValue = 0; 
-			int i, j, x, y, yBarSize, yTick, yOffset, off2;
+			int i, j, x, y, yBarSize, yTick, yOffset, halfExpWidth;
 			int barX=0, barY=0; 
 			int xpos = 0, ypos=0; 
 			int firstValue;
 			int counter;
-			float Actuate;
+			float pixelsPerUnit;
 			float yScale = 1.0f;
 			float g, yEnd, delta;
 			float value2;
@@ -1345,7 +1339,7 @@ namespace Display2DControls
 			float tIFrac, yEndFrac, lastLabelFrac;
 			String Format = "";
 			String Format_Exp = "";
-			double tmp22Double = 0;
+			double value2Whole = 0;
 			double tIWhole = 0, gWhole = 0, yEndWhole = 0, lastLabelWhole = 0;
 
 			//****************************************************
@@ -1418,9 +1412,9 @@ namespace Display2DControls
 				firstCond = false;
 			}
 			if(delta.CompareTo(0f)==0)
-				Actuate = 1.0f;
+				pixelsPerUnit = 1.0f;
 			else
-				Actuate = m_PixelWidth / delta;
+				pixelsPerUnit = m_PixelWidth / delta;
 			yScale = 1.0f;
 			if(m_Exponent != 0)
 			{
@@ -1432,8 +1426,8 @@ namespace Display2DControls
 				}
 			}
 			float firstLablex = m_First;
-			firstValue = (int)(Math.Abs(firstLablex * Actuate) + m_LeftMargin);
-			int nextValue = (int)(Math.Abs((firstLablex + m_MinorInterval) * Actuate) + m_LeftMargin);
+			firstValue = (int)(Math.Abs(firstLablex * pixelsPerUnit) + m_LeftMargin);
+			int nextValue = (int)(Math.Abs((firstLablex + m_MinorInterval) * pixelsPerUnit) + m_LeftMargin);
 			settledDistance = (float)Math.Abs((nextValue - firstValue) * 0.4f);
 
 			if(barY > settledDistance)
@@ -1461,7 +1455,7 @@ namespace Display2DControls
 				counter =0;
 				while(tI > g || tI.CompareTo(g)==0)
 				{
-					xpos = (int)(Math.Abs((m_First - tI) * Actuate) +
+					xpos = (int)(Math.Abs((m_First - tI) * pixelsPerUnit) +
 						(m_LeftMargin + m_Location.X));
 					ypos = locY;
 					yOffset = barX * -1;
@@ -1517,7 +1511,7 @@ namespace Display2DControls
 				if(tI<0)
 					flagNegValue = true;
 				Repeat = true;
-				xpos = (int)(Math.Abs((m_First - tI) * Actuate) +
+				xpos = (int)(Math.Abs((m_First - tI) * pixelsPerUnit) +
 					(m_LeftMargin + m_Location.X));
 				ypos = locY;
 				yOffset = barX * -1;
@@ -1570,14 +1564,14 @@ namespace Display2DControls
 						if(isFirstInc)
 						{
 							value2 = (float)(tI + m_LabelInterval * yScale);
-							BasicMathTools.ModF(value2, out tmp22Double);
-							value2 = (float)tmp22Double;
+							BasicMathTools.ModF(value2, out value2Whole);
+							value2 = (float)value2Whole;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 							isFirstInc=false;
 						}
 						else
 						{
-							value2 = (float)BasicMathTools.ModF(value2, out tmp22Double);
+							value2 = (float)BasicMathTools.ModF(value2, out value2Whole);
 							if(flagNegValue)
 							{	
 								value2 *= -1;
@@ -1599,13 +1593,13 @@ namespace Display2DControls
 						if(tIFrac.CompareTo(lastLabelFrac)==0)
 						{
 							value2 = (float)(tI - m_LabelInterval * yScale);
-							BasicMathTools.ModF(value2, out tmp22Double);
-							value2 = (float)tmp22Double;
+							BasicMathTools.ModF(value2, out value2Whole);
+							value2 = (float)value2Whole;
 							Format = String.Format("{{0,{0}:F{1}}}",m_TotalDigits + 2,0);
 						}
 						else
 						{
-							value2 = (float)BasicMathTools.ModF(value2, out tmp22Double);
+							value2 = (float)BasicMathTools.ModF(value2, out value2Whole);
 							if(flagNegValue)
 							{
 								value2 *= -1;
@@ -1648,17 +1642,17 @@ namespace Display2DControls
 				Format_Exp = Format_Exp.TrimStart ( new Char[] {});
 				//
 
-				off2 = (int)(dc.MeasureString(Format_Exp, m_Font).Width/2);
+				halfExpWidth = (int)(dc.MeasureString(Format_Exp, m_Font).Width/2);
 				if(m_ShowAxisValues)
 				{
-					if((xpos - off2 > locX && xpos+off2 < locXmaxx) && Repeat)
+					if((xpos - halfExpWidth > locX && xpos+halfExpWidth < locXmaxx) && Repeat)
 					{
-						dc.DrawString(Format_Exp, m_Font, m_TextBrush, xpos-off2, ypos+yBarSize,format);
+						dc.DrawString(Format_Exp, m_Font, m_TextBrush, xpos-halfExpWidth, ypos+yBarSize,format);
 					}
 					if(expExtLab)
 					{
 						Format_Exp = m_Exponent.ToString();
-						dc.DrawString(Format_Exp, m_Font, m_TextBrush, xpos+6-off2, ypos -
+						dc.DrawString(Format_Exp, m_Font, m_TextBrush, xpos+6-halfExpWidth, ypos -
 							m_Font.Height/2 + 2, format);
 					}
 
@@ -1673,7 +1667,7 @@ namespace Display2DControls
 					{
 						for (i = 1; i < m_MinorTics; i++)
 						{
-							xpos = (int)(Math.Abs((m_First-x1) * Actuate)+
+							xpos = (int)(Math.Abs((m_First-x1) * pixelsPerUnit)+
 								(m_LeftMargin + m_Location.X));
 							ypos = locY;
 							yOffset = barX * -1;
@@ -1746,13 +1740,12 @@ namespace Display2DControls
 			float allowableMaximum;
 			float signum = 1;
 			float val1, startval, lowval;
-			float valuef, shorVar1, value1, fixedSigD, yValueNeg, labelMod, ISD, iSD, yValf, logValue;
+			float valuef, absValue, value1, fixedSigD, yValueNeg, labelMod, ISD, iSD, yValf, logValue;
 			float valuefFrac, lowvalFrac, startvalFrac;
 			double valuefWhole = 0, lowvalWhole = 0, startvalWhole = 0;
 			double yValue = 0;
 			bool aboveZero;
 			float first, last;
-			float t1, d5;
 			
 			charWidth = (int)dc.MeasureString("W", m_Font).Width;
 			nice = new float[4];
@@ -1765,16 +1758,14 @@ namespace Display2DControls
 			
 			if (nfStart < nfEnd)
 			{
-				t1 = (float)nfEnd;
-				d5 = (float)nfStart;
+				first = (float)nfEnd;
+				last = (float)nfStart;
 			}
 			else
 			{
-				t1 = (float)nfStart;
-				d5 = (float)nfEnd;
+				first = (float)nfStart;
+				last = (float)nfEnd;
 			}
-			first = t1;
-			last = d5;
 			if (nfStart < nfEnd)
 			{
 				float swap = first;
@@ -1826,10 +1817,10 @@ namespace Display2DControls
 
 			for ( i = 0; i < 4; i++)
 			{
-				shorVar1 = Math.Abs(sigDigits - nice[i]);
-				if (shorVar1 < allowableMaximum )
+				absValue = Math.Abs(sigDigits - nice[i]);
+				if (absValue < allowableMaximum )
 				{
-					allowableMaximum = shorVar1; 
+					allowableMaximum = absValue; 
 					count = i;
 				}
 			}
@@ -1930,16 +1921,16 @@ namespace Display2DControls
 			m_LastLabel = valuef;
 			if(Math.Abs(m_FirstLabel) < Math.Abs(valuef))
 			{
-				shorVar1 = (float)Math.Abs(valuef);
+				absValue = (float)Math.Abs(valuef);
 				value1 = (float)Math.Abs(m_FirstLabel);
 			}else
 			{
-				shorVar1 = (float)Math.Abs(m_FirstLabel);
+				absValue = (float)Math.Abs(m_FirstLabel);
 				value1 = (float)Math.Abs(valuef);
 			}
-			if(shorVar1.CompareTo(0)!= 0)
+			if(absValue.CompareTo(0)!= 0)
 			{
-				shorVar1 += 4.5E-44f;
+				absValue += 4.5E-44f;
 				value1 += 4.5E-44f;
 			}
 			if(m_SigDigits != -1)
@@ -1980,7 +1971,7 @@ namespace Display2DControls
 			}
 			m_MantissaOnly = false;
 			m_Exponent = 0;
-			BasicMathTools.ModF(shorVar1, out yValue);
+			BasicMathTools.ModF(absValue, out yValue);
 			yValf = (float)yValue;
 			if((m_LabelInterval < 1) && (int)yValf!=0 && yValf > yValueNeg) 
 			{
@@ -1989,14 +1980,14 @@ namespace Display2DControls
 
 			if(!m_MantissaOnly)
 			{
-				if(shorVar1 < yValueNeg && shorVar1 > labelMod )
+				if(absValue < yValueNeg && absValue > labelMod )
 				{
 					m_Exponent = 0;
 					return;
 				}
 				else
 				{
-					if(shorVar1> 1)
+					if(absValue> 1)
 					{
 						ISD = .1f;
 						aboveZero = true;
@@ -2006,9 +1997,9 @@ namespace Display2DControls
 						aboveZero = false;
 					}
 					iSD = m_LabelInterval;
-					if(shorVar1.CompareTo(0)!= 0)
+					if(absValue.CompareTo(0)!= 0)
 					{
-						logValue = (float)Math.Log10(shorVar1);
+						logValue = (float)Math.Log10(absValue);
 						if(logValue < 0)
 						{
 							LogArgInt = -(int)(Math.Abs(logValue)+.5);
@@ -2025,12 +2016,12 @@ namespace Display2DControls
 					for(int q = 0; q < Math.Abs(LogArgInt); q++)
 					{
 						iSD *= ISD;
-						shorVar1*= ISD;
+						absValue*= ISD;
 					}
 					//
 					//------------------------------
 					//
-					if(shorVar1 < 1)
+					if(absValue < 1)
 					{
 						iSD *= ISD;
 						if(aboveZero)
@@ -2075,7 +2066,7 @@ namespace Display2DControls
 			int	maxvalue = 0;
 			float allowableMaximum;
 			float signum = 1;
-			float shorVar1, value1, valuef, fixedSigD, yValueNeg, labelMod, ISD, yValf;
+			float absValue, value1, valuef, fixedSigD, yValueNeg, labelMod, ISD, yValf;
 			double yValue = 0;
 			int minorTicGap;
 			
@@ -2137,10 +2128,10 @@ namespace Display2DControls
 
 			for ( i = 0; i < 4; i++)
 			{
-				shorVar1 = Math.Abs(sigDigits - nice[i]);
-				if (shorVar1 < allowableMaximum )
+				absValue = Math.Abs(sigDigits - nice[i]);
+				if (absValue < allowableMaximum )
 				{
-					allowableMaximum = shorVar1; 
+					allowableMaximum = absValue; 
 					count = i;
 				}
 			}
@@ -2193,16 +2184,16 @@ namespace Display2DControls
 			m_LastLabel = valuef;
 			if(Math.Abs(m_FirstLabel) < Math.Abs(valuef))
 			{
-				shorVar1 = (float)Math.Abs(valuef);
+				absValue = (float)Math.Abs(valuef);
 				value1 = (float)Math.Abs(m_FirstLabel);
 			}else
 			{
-				shorVar1 = (float)Math.Abs(m_FirstLabel);
+				absValue = (float)Math.Abs(m_FirstLabel);
 				value1 = (float)Math.Abs(valuef);
 			}
-			if(shorVar1.CompareTo(0)!=0)
+			if(absValue.CompareTo(0)!=0)
 			{
-				shorVar1+= 4.5E-44f;
+				absValue+= 4.5E-44f;
 				value1+=4.5E-44f;
 			}
 			if(m_SigDigits != -1)
@@ -2240,7 +2231,7 @@ namespace Display2DControls
 			}
 			m_MantissaOnly = false;
 			m_Exponent = 0;
-			BasicMathTools.ModF(shorVar1, out yValue);
+			BasicMathTools.ModF(absValue, out yValue);
 			yValf = (float)yValue;
 			if((m_LabelInterval < 1) && (int)yValf!=0 && yValf > yValueNeg) 
 			{
@@ -2249,14 +2240,14 @@ namespace Display2DControls
 
 			if(!m_MantissaOnly)
 			{
-				if((shorVar1 < yValueNeg && shorVar1 > labelMod) || (shorVar1.CompareTo(0)==0))
+				if((absValue < yValueNeg && absValue > labelMod) || (absValue.CompareTo(0)==0))
 				{
 					m_Exponent = 0;
 					return;
 				}
 				else
 				{
-					if(shorVar1> 1)
+					if(absValue> 1)
 					{
 						ISD = .1f;
 					}else
@@ -2264,9 +2255,9 @@ namespace Display2DControls
 						ISD = 10;
 					}
 					lValue1 = m_LabelInterval;
-					if(shorVar1.CompareTo(0)!= 0)
+					if(absValue.CompareTo(0)!= 0)
 					{
-						realWholeDigits = (float)Math.Log10(shorVar1);
+						realWholeDigits = (float)Math.Log10(absValue);
 						if(realWholeDigits < 0)
 						{
 							LogArgInt = (int)(realWholeDigits - 1);
@@ -2283,7 +2274,7 @@ namespace Display2DControls
 					for(int q = 0; q < Math.Abs(LogArgInt); q++)
 					{
 						lValue1 *= ISD;
-						shorVar1*= ISD;
+						absValue*= ISD;
 					}
 					//
 					//------------------------------

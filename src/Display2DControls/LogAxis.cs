@@ -597,13 +597,13 @@ namespace Display2DControls
 			bool firstMantissa   = true;
 			bool maxExponent     = true;
 			bool sizeOfLabelOk   = false;
-			bool needVertcalAxis = false;
+			bool ascending = false;
 			bool minorTicsOk     = false;
 			int  xpos = 0;
 			int lastMaxPos = 0;
 			int lastLabelPos = 0;
 			int minPos = 0;
-			int halfFont, yoff, stx, yStart;
+			int halfFont, yoff, halfTicWidth, yStart;
 			float fVal, fVal2, fMinor, fYrange, fPixPerUnit;
 			float fTemp, fTemp2;
 			double dVal;
@@ -611,12 +611,12 @@ namespace Display2DControls
 			string exponentStr = "";
 			double dTemp = 0.0;
 			bool negative = false;
-			int n, off, nLoop;
+			int n, nLoop;
 
-			int  Points2SkipOut = 0;
-			int  Points2SkipIn = 0;
+			int  ticWidth = 0;
+			int  ticOffset = 0;
 
-			SizeF SStringhlen;
+			SizeF stringSize;
 			StringFormat format = StringFormat.GenericTypographic;
 
 			int  ascent = m_Font.FontFamily.GetCellAscent(m_Font.Style);
@@ -628,12 +628,12 @@ namespace Display2DControls
 			dc.FillRectangle(m_BkgBrush,m_Location.X,m_Location.Y,m_Width,m_Height);
 
 			valueFormat = "{F}";
-			SStringhlen = dc.MeasureString("Typical string",m_Font);
+			stringSize = dc.MeasureString("Typical string",m_Font);
 
 			halfFont    = m_Font.Height/2;
 			yStart      = m_Height;
-			stx         = m_AxisTicWidth/2;
-			Points2SkipOut  = m_AxisTicWidth;
+			halfTicWidth         = m_AxisTicWidth/2;
+			ticWidth  = m_AxisTicWidth;
 
 			xpos = m_Location.X + m_Width;
 			yoff = m_Location.Y;
@@ -651,7 +651,7 @@ namespace Display2DControls
 				fVal2		  = m_Last;
 				fYrange		  = (float)(m_Last - m_First);
 				firstMantissa = true;
-				needVertcalAxis = true;
+				ascending = true;
 			}
 			else
 			{
@@ -659,10 +659,10 @@ namespace Display2DControls
 				fVal2		  = m_First;
 				fYrange		  = (float)(m_First - m_Last);
 				firstMantissa = false;
-				needVertcalAxis = false;
+				ascending = false;
 			}
 			if(fYrange.CompareTo(0.0F)==0)
-				fPixPerUnit = (float)(1.0f);
+				fPixPerUnit = 1.0f;
 			else
 				fPixPerUnit = (float)(yStart/fYrange);
 
@@ -690,7 +690,7 @@ namespace Display2DControls
 
 			double fTest = (float)Math.Abs((iMajorPos - iMinorPos)*0.4F);
 
-			if(Points2SkipOut > fTest)
+			if(ticWidth > fTest)
 			{
 				minorTicsOk = false;
 			}
@@ -707,14 +707,13 @@ namespace Display2DControls
 				{
 					xpos     = m_Location.X + m_Width;
 					yoff     = yStart - (int)(Math.Abs(((m_First - fTemp)*fPixPerUnit))) + m_TopMargin + m_Location.Y;
-					Points2SkipIn = stx * -1; // make sure we start with even
-					for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+					ticOffset = halfTicWidth * -1; // make sure we start with even
+					for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 					{
-						off = 0;
 						if(m_ShowMinorTics == true)
-							dc.DrawLine(m_TicPen,off+xpos,yoff+Points2SkipIn,xpos-m_MinorTicHeight,yoff+Points2SkipIn);
+							dc.DrawLine(m_TicPen,xpos,yoff+ticOffset,xpos-m_MinorTicHeight,yoff+ticOffset);
 
-						Points2SkipIn++;
+						ticOffset++;
 					}
 
 					fTemp -= m_MinorInterval;
@@ -734,19 +733,18 @@ namespace Display2DControls
 				yoff = yStart - (int)(Math.Abs(((m_First - fTemp)*fPixPerUnit))) + m_TopMargin + m_Location.Y;
 				if(yoff == m_Location.Y + m_Height)
 					yoff--;
-				Points2SkipIn = stx * -1;
-				for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+				ticOffset = halfTicWidth * -1;
+				for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 				{
-					off = 0;
 					if(m_ShowMajorTics == true)
-						dc.DrawLine(m_TicPen,off+xpos,yoff+Points2SkipIn,xpos-m_MajorTicHeight,yoff+Points2SkipIn);
+						dc.DrawLine(m_TicPen,xpos,yoff+ticOffset,xpos-m_MajorTicHeight,yoff+ticOffset);
 
-					Points2SkipIn++;
+					ticOffset++;
 				}
 				fTemp2 = (float)(fTemp*fExpon);
 				if(m_Exponent != 0)
 				{
-					if(needVertcalAxis)
+					if(ascending)
 					{
 						if(firstMantissa)
 						{
@@ -757,7 +755,7 @@ namespace Display2DControls
 							exponentStr = m_Exponent.ToString();
 						}
 					}
-					if((needVertcalAxis == false) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
+					if((ascending == false) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
 					{
 						needExponent = true;
 						fTemp2 = 10.0f;
@@ -767,7 +765,7 @@ namespace Display2DControls
 				}
 				if(m_MantissaOnly)
 				{
-					if(needVertcalAxis)
+					if(ascending)
 					{
 						if(firstMantissa)
 						{
@@ -793,7 +791,7 @@ namespace Display2DControls
 							needMantissa = true;
 						}
 					}
-					if(needVertcalAxis == false)
+					if(ascending == false)
 					{
 						if(fTemp.CompareTo(m_LastLabel) == 0)
 						{
@@ -825,8 +823,8 @@ namespace Display2DControls
 						StringBuilder tempStr = new StringBuilder();
 						tempStr.AppendFormat("{{0,{0}:F{1}}}",(m_TotalDigits+2),m_ActSigDigits);
 						valueFormat = tempStr.ToString();
-						if((needVertcalAxis && firstMantissa) ||
-							((needVertcalAxis == false) && fTemp.CompareTo(m_LastLabel) == 0))
+						if((ascending && firstMantissa) ||
+							((ascending == false) && fTemp.CompareTo(m_LastLabel) == 0))
 						{
 							sizeOfLabelOk = true;
 							firstMantissa = false;
@@ -873,23 +871,23 @@ namespace Display2DControls
 							minPos -= (int)dc.MeasureString(exponentStr,m_Font).Width;
 						dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
 						sizeOfLabelOk = false;
-						if(needVertcalAxis == true)
-							lastLabelPos = yoff - (int)SStringhlen.Height;
+						if(ascending == true)
+							lastLabelPos = yoff - (int)stringSize.Height;
 					}
 					else
 					{
-						if(needVertcalAxis == true)
+						if(ascending == true)
 						{
 							if(yoff < lastLabelPos)
 							{
 								dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
-								lastLabelPos = yoff - (int)SStringhlen.Height;
+								lastLabelPos = yoff - (int)stringSize.Height;
 							}
 						}
-						else if((yoff > lastLabelPos) && (yoff+(int)SStringhlen.Height < lastMaxPos))
+						else if((yoff > lastLabelPos) && (yoff+(int)stringSize.Height < lastMaxPos))
 						{
 							dc.DrawString(valueStr,m_Font,m_TextBrush,minPos-(float)m_LabelOffset-m_MajorTicHeight,yoff,format);
-							lastLabelPos = yoff + (int)SStringhlen.Height;
+							lastLabelPos = yoff + (int)stringSize.Height;
 						}
 					}
 					if(needExponent == true)
@@ -908,14 +906,13 @@ namespace Display2DControls
 						{
 							xpos = m_Location.X + m_Width;
 							yoff = yStart - (int)(Math.Abs(((m_First - fMinor)*fPixPerUnit))) + m_TopMargin + m_Location.Y;
-							Points2SkipIn = stx * -1;
-							for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+							ticOffset = halfTicWidth * -1;
+							for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 							{
-								off = 0;
 								if(m_ShowMinorTics == true)
-									dc.DrawLine(m_TicPen,off+xpos,yoff+Points2SkipIn,xpos-m_MinorTicHeight,yoff+Points2SkipIn);
+									dc.DrawLine(m_TicPen,xpos,yoff+ticOffset,xpos-m_MinorTicHeight,yoff+ticOffset);
 
-								Points2SkipIn++;
+								ticOffset++;
 							}
 
 							fMinor += m_MinorInterval;
@@ -952,12 +949,12 @@ namespace Display2DControls
 			bool firstLabel      = false;
 			bool sizeOfLabelOk   = true;
 			bool minorTicsOk;
-			bool needVertcalAxis;
+			bool ascending;
 
 			int xpos = 0;
 			int lastMaxPos = 0;
 			int minPos = 0;
-			int xoff, yoff, stx, yStart, majorHeight;
+			int xoff, yoff, halfTicWidth, yStart, majorHeight;
 			float fVal, fVal2, fMinor, fx, fScale, fTemp, fTemp2, fLabel, fEnd;
 			float fExpon = 1.0F;
 			float dVal;
@@ -969,8 +966,8 @@ namespace Display2DControls
 
 			double fSmallestValue;
 
-			int  Points2SkipOut = 0;
-			int  Points2SkipIn = 0;
+			int  ticWidth = 0;
+			int  ticOffset = 0;
 
 			int  leftLimit  = m_Location.X;
 			int  rightLimit = m_Location.X + m_Width;
@@ -987,11 +984,11 @@ namespace Display2DControls
 
 			minPos = rightLimit - m_RightMargin;
 
-			SizeF SStringhlen;
-			SStringhlen = dc.MeasureString("Gg",m_Font);
+			SizeF stringSize;
+			stringSize = dc.MeasureString("Gg",m_Font);
 
-			stx             = m_AxisTicWidth/2;
-			Points2SkipOut  = m_AxisTicWidth;
+			halfTicWidth             = m_AxisTicWidth/2;
+			ticWidth  = m_AxisTicWidth;
 
 			yStart = m_MinorTicHeight;
 			if(yStart == 0)
@@ -1027,14 +1024,14 @@ namespace Display2DControls
 				fVal		  = m_First;
 				fVal2		  = m_Last;
 				fx			  = (float)(m_Last - m_First);
-				needVertcalAxis = true;
+				ascending = true;
 			}
 			else
 			{
 				fVal		  = m_Last;
 				fVal2		  = m_First;
 				fx			  = (float)(m_First - m_Last);
-				needVertcalAxis = false;
+				ascending = false;
 			}
 			if(fx.CompareTo(0.0F) == 0)
 				fScale = (float)1.0;
@@ -1060,7 +1057,7 @@ namespace Display2DControls
 			float fTicSpace = (float)Math.Abs(((int)(Math.Abs((dVal + m_MinorInterval)*fScale) + m_LeftMargin) - xpos)*0.4F);
 			
 			// find out if there is room in the axis to draw the little tics
-			if(Points2SkipOut > fTicSpace)
+			if(ticWidth > fTicSpace)
 			{
 				minorTicsOk = false;
 			}
@@ -1089,13 +1086,13 @@ namespace Display2DControls
 				{
 					xpos     = (int)(Math.Abs((m_First - fTemp)*fScale)) + m_LeftMargin;
 					yoff     = topLimit;
-					Points2SkipIn = stx * -1; // make sure we start with even
-					for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+					ticOffset = halfTicWidth * -1; // make sure we start with even
+					for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 					{
-						if((xpos+Points2SkipIn <= minPos) && (m_ShowMinorTics == true))
-							dc.DrawLine(m_TicPen,xpos+Points2SkipIn,yoff,xpos+Points2SkipIn,yoff+yStart);
+						if((xpos+ticOffset <= minPos) && (m_ShowMinorTics == true))
+							dc.DrawLine(m_TicPen,xpos+ticOffset,yoff,xpos+ticOffset,yoff+yStart);
 
-						Points2SkipIn++;
+						ticOffset++;
 					}
 
 					fTemp -= m_MinorInterval;
@@ -1141,25 +1138,25 @@ namespace Display2DControls
 				sizeOfLabelOk = true;
 				xpos     = (int)(Math.Abs((m_First - fTemp)*fScale)) + m_LeftMargin;
 				yoff     = topLimit;
-				Points2SkipIn = stx * -1;
-				for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+				ticOffset = halfTicWidth * -1;
+				for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 				{
 					if(xpos <= minPos)
 					{
 						if(m_ShowMajorTics == true)
-							dc.DrawLine(m_TicPen,xpos+Points2SkipIn,yoff,xpos+Points2SkipIn,yoff+majorHeight);
+							dc.DrawLine(m_TicPen,xpos+ticOffset,yoff,xpos+ticOffset,yoff+majorHeight);
 					}
 					else
 					{
 						sizeOfLabelOk = false;
 					}
-					Points2SkipIn++;
+					ticOffset++;
 				}
 
 				fTemp2 = fTemp*fExpon;
 				if(m_Exponent != 0)
 				{
-					if(needVertcalAxis)
+					if(ascending)
 					{
 						if(firstLabel)
 						{
@@ -1169,7 +1166,7 @@ namespace Display2DControls
 						}
 					}
 
-					if((!needVertcalAxis) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
+					if((!ascending) && (fTemp2.CompareTo((float)(m_LastLabel*fExpon)) == 0))
 					{
 						needExponent = true;
 						fTemp2 = 10.0f;
@@ -1177,7 +1174,7 @@ namespace Display2DControls
 				}
 				if(m_MantissaOnly)
 				{
-					if(needVertcalAxis)
+					if(ascending)
 					{
 						if(firstLabel)
 						{
@@ -1201,7 +1198,7 @@ namespace Display2DControls
 							needMantissa = true;
 						}
 					}
-					if(!needVertcalAxis)
+					if(!ascending)
 					{
 						if(Math.Abs(fTemp - m_LastLabel)<1.0)
 						{
@@ -1285,13 +1282,13 @@ namespace Display2DControls
 						{
 							xpos     = (int)(Math.Abs((m_First - fMinor)*fScale)) + m_LeftMargin;
 							yoff     = topLimit;
-							Points2SkipIn = stx * -1;
-							for(nLoop = 0 ; nLoop < Points2SkipOut ; nLoop++)
+							ticOffset = halfTicWidth * -1;
+							for(nLoop = 0 ; nLoop < ticWidth ; nLoop++)
 							{
 								if((xpos+nLoop <= minPos) && (m_ShowMinorTics == true))
-									dc.DrawLine(m_TicPen,xpos+Points2SkipIn,yoff,xpos+Points2SkipIn,yoff+yStart);
+									dc.DrawLine(m_TicPen,xpos+ticOffset,yoff,xpos+ticOffset,yoff+yStart);
 
-								Points2SkipIn++;
+								ticOffset++;
 							}
 
 							fMinor += m_MinorInterval;
