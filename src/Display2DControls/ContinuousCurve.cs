@@ -600,7 +600,7 @@ namespace Display2DControls
 				m_Width,
 				m_Height
 				);
-			m_CurveHandler.PeaksUp = (m_YSample.PeaksUp) ? true : false;
+			m_CurveHandler.PeaksUp = m_YSample.PeaksUp;
 			return Success;
 		}
 

@@ -1220,11 +1220,11 @@ namespace Display2DControls
                     botA = double.MinValue;
                 }
 
-                IVectorAxis tea = null;
+                IVectorAxis valueAxis = null;
                 foreach (ICurveDisplayInterface cdi in m_CurveList)
                 {
-                    cdi.DataVector.GetAxisByType(DimensionTypes.VALUE, out tea);
-                    if (tea.AxisUnit == (int)yAxisType)
+                    cdi.DataVector.GetAxisByType(DimensionTypes.VALUE, out valueAxis);
+                    if (valueAxis.AxisUnit == (int)yAxisType)
                     {
                         if (sameScale == true)
                         {
@@ -1293,7 +1293,7 @@ namespace Display2DControls
             XValue = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
-                ret = m_CurveList[SelectedDataDisplayItemIndex].GetXValueAtXPos(XPos, out XValue); ;
+                ret = m_CurveList[SelectedDataDisplayItemIndex].GetXValueAtXPos(XPos, out XValue);
             }
 
             return ret;
@@ -1309,7 +1309,7 @@ namespace Display2DControls
             YPos = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
-                ret = m_CurveList[SelectedDataDisplayItemIndex].GetYPosAtXPos(XPos, out YPos); ;
+                ret = m_CurveList[SelectedDataDisplayItemIndex].GetYPosAtXPos(XPos, out YPos);
             }
 
             return ret;
@@ -1325,7 +1325,7 @@ namespace Display2DControls
             YValue = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
-                ret = m_CurveList[SelectedDataDisplayItemIndex].GetYValueAtXPos(XPos, out YValue); ;
+                ret = m_CurveList[SelectedDataDisplayItemIndex].GetYValueAtXPos(XPos, out YValue);
             }
 
             return ret;
@@ -1341,7 +1341,7 @@ namespace Display2DControls
             XPos = 0;
             if (SelectedDataDisplayItemIndex >= 0)
             {
-                ret = m_CurveList[SelectedDataDisplayItemIndex].GetXPosAtXValue(XValue, out XPos); ;
+                ret = m_CurveList[SelectedDataDisplayItemIndex].GetXPosAtXValue(XValue, out XPos);
             }
 
             return ret;

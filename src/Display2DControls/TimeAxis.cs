@@ -603,8 +603,7 @@ namespace Display2DControls
             int MajorTickCtr = 0;
             int TextWidth = 0;
             int OldTickCtr = 0;
-            DateTime ItemTime = new DateTime();
-            ItemTime = FirstTime;
+            DateTime ItemTime = FirstTime;
             AxisTimeFormats TimeFormat = AxisTimeFormats.Minute;
             double TickInterval = TimeInterval( dc, FirstTime, LastTime, HorzSpan, out MajorTicInterval, out TimeFormat, out TextWidth );
             if ( TickInterval == 0 )
@@ -617,7 +616,7 @@ namespace Display2DControls
             OldTickCtr = 0;
             if ( TimeFormat == AxisTimeFormats.Minute )
             {
-                OldTickCtr = OldTickCtr = ItemTime.Minute;
+                OldTickCtr = ItemTime.Minute;
                 while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Minute == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
@@ -625,7 +624,7 @@ namespace Display2DControls
             }
             else if ( ( TimeFormat == AxisTimeFormats.Hour_Minute ) || ( TimeFormat == AxisTimeFormats.Date_Time ) )
             {
-                OldTickCtr = OldTickCtr = ItemTime.Hour;
+                OldTickCtr = ItemTime.Hour;
                 while ( ( n * TickInterval < ViewSpan.TotalSeconds / 4 ) && ( ItemTime.Hour == OldTickCtr ) )
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
