@@ -4759,7 +4759,7 @@ namespace Display2DControls
             bool Replace, int InsertAtIndex)
         {
             int ret = 0;
-            int index = 1;
+            int index = m_DefaultGlyphID;
             string temp = Curve.DataVector.Title;
 
             if (m_ShowSecurityAttributes == true)
