@@ -850,22 +850,22 @@ namespace Display2DControls
 		public bool GetYValueAtXPos(int XPos, out double YValue)
 		{
 			bool Success = false;
-			int Upos = 0;
+			int YPos = 0;
 
-			Success = m_CurveHandler.GetYPosAtXPos(XPos, out Upos);
+			Success = m_CurveHandler.GetYPosAtXPos(XPos, out YPos);
 
-			if (Upos < m_Location.Y)
-				Upos = m_Location.Y;
+			if (YPos < m_Location.Y)
+				YPos = m_Location.Y;
 
-			if (Upos > m_Location.Y + m_Height)
-				Upos = m_Location.Y + m_Height;
+			if (YPos > m_Location.Y + m_Height)
+				YPos = m_Location.Y + m_Height;
 
 			YValue = 0;
 			if (m_Height > 0)
 			{
 				double DisplayAmplitudeUnitsPerPixel = (m_BottomValue - m_TopValue) / m_Height;
 				double BottomValueIn = m_BottomValue - DisplayAmplitudeUnitsPerPixel*m_Height;
-				YValue = (Upos - m_CurveHandler.LocationY)*DisplayAmplitudeUnitsPerPixel + BottomValueIn;
+				YValue = (YPos - m_CurveHandler.LocationY)*DisplayAmplitudeUnitsPerPixel + BottomValueIn;
 				Success = true;
 			}
 

@@ -1331,16 +1331,16 @@ namespace Display2DControls
 			int counter;
 			float pixelsPerUnit;
 			float yScale = 1.0f;
-			float g, yEnd, delta;
+			float xStart, xEnd, delta;
 			float value2;
 			float tI;
 			float x1;
 			float settledDistance;
-			float tIFrac, yEndFrac, lastLabelFrac;
+			float tIFrac, xEndFrac, lastLabelFrac;
 			String Format = "";
 			String Format_Exp = "";
 			double value2Whole = 0;
-			double tIWhole = 0, gWhole = 0, yEndWhole = 0, lastLabelWhole = 0;
+			double tIWhole = 0, xStartWhole = 0, xEndWhole = 0, lastLabelWhole = 0;
 
 			//****************************************************
 			int locX = m_Location.X;
@@ -1400,14 +1400,14 @@ namespace Display2DControls
 			}//end of the for loop
 			if(m_First < m_Last || m_Last.CompareTo(m_First)==0)
 			{
-				g      = m_First;
-				yEnd  = m_Last;
+				xStart = m_First;
+				xEnd   = m_Last;
 				delta  = (float)(m_Last - m_First);
 				firstCond = true;
 			}else
 			{
-				g      = m_Last;
-				yEnd  = m_First;
+				xStart = m_Last;
+				xEnd   = m_First;
 				delta  = (float)(m_First - m_Last);
 				firstCond = false;
 			}
@@ -1436,10 +1436,10 @@ namespace Display2DControls
 				axisLabelFlag = true;
 			tI = (float)(m_FirstLabel - m_MinorInterval);
 			didBoundaryCheck = false;
-			if(Math.Abs(tI - g) < 1.0f)
+			if(Math.Abs(tI - xStart) < 1.0f)
 			{
 				tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
-				BasicMathTools.ModF(g, out gWhole);
+				BasicMathTools.ModF(xStart, out xStartWhole);
 				didBoundaryCheck = true;
 			}
 			else
@@ -1453,7 +1453,7 @@ namespace Display2DControls
 			if (axisLabelFlag)
 			{
 				counter =0;
-				while(tI > g || tI.CompareTo(g)==0)
+				while(tI > xStart || tI.CompareTo(xStart)==0)
 				{
 					xpos = (int)(Math.Abs((m_First - tI) * pixelsPerUnit) +
 						(m_LeftMargin + m_Location.X));
@@ -1476,7 +1476,7 @@ namespace Display2DControls
 					if(didBoundaryCheck)
 					{
 						tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
-						BasicMathTools.ModF(g, out gWhole);
+						BasicMathTools.ModF(xStart, out xStartWhole);
 					}
 					else
 					{
@@ -1492,21 +1492,21 @@ namespace Display2DControls
 			isFirstInc = true;
 			didBoundaryCheck = false;
 			tI = m_FirstLabel;
-			if(Math.Abs(tI - yEnd) < 1.0f)
+			if(Math.Abs(tI - xEnd) < 1.0f)
 			{
 				tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
-				yEndFrac = (float)BasicMathTools.ModF(yEnd, out yEndWhole);
+				xEndFrac = (float)BasicMathTools.ModF(xEnd, out xEndWhole);
 				didBoundaryCheck = true;
 			}
 			else
 			{
 				tIFrac = tI;
-				yEndFrac = yEnd;
+				xEndFrac = xEnd;
 			}
 			
 			//
 			counter =0;
-			while(tI < yEnd + yEnd/10000 || tIFrac.CompareTo(yEndFrac+yEndFrac/10000) == 0 )
+			while(tI < xEnd + xEnd/10000 || tIFrac.CompareTo(xEndFrac+xEndFrac/10000) == 0 )
 			{
 				if(tI<0)
 					flagNegValue = true;
@@ -1661,7 +1661,7 @@ namespace Display2DControls
 				// Draw minor tics
 				//
 				x1 = (float)(tI + m_MinorInterval);
-				if(x1 < yEnd)
+				if(x1 < xEnd)
 				{
 					if(axisLabelFlag)
 					{
@@ -1681,7 +1681,7 @@ namespace Display2DControls
 								yOffset++;
 							}
 							x1 += m_MinorInterval;
-							if(x1 > yEnd)
+							if(x1 > xEnd)
 								break;		
 						}
 					}
@@ -1697,12 +1697,12 @@ namespace Display2DControls
 				if(didBoundaryCheck)
 				{
 					tIFrac = (float)BasicMathTools.ModF(tI, out tIWhole); 
-					yEndFrac = (float)BasicMathTools.ModF(yEnd, out yEndWhole);
+					xEndFrac = (float)BasicMathTools.ModF(xEnd, out xEndWhole);
 				}
 				else
 				{
 					tIFrac = tI;
-					yEndFrac = yEnd;
+					xEndFrac = xEnd;
 				}
 				if(counter++ >= Int16.MaxValue)
 					break;

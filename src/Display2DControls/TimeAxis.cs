@@ -708,10 +708,10 @@ namespace Display2DControls
                         IntlDateString( ItemTime, TimeFormat, out DateText );
                     }
                
-                    SizeF Twid = dc.MeasureString( DateText, m_Font );
-                    float xs = xpos - Twid.Width / 2;
+                    SizeF DateTextSize = dc.MeasureString( DateText, m_Font );
+                    float xs = xpos - DateTextSize.Width / 2;
                     float ys = ymin + m_MajorTicHeight;
-                    if ( ( DateText.Length > 0 ) && ( xs >= xmin ) && ( xs + Twid.Width <= xmax ) && ( ys + RowHeight( 1 ) <= ymax ) )
+                    if ( ( DateText.Length > 0 ) && ( xs >= xmin ) && ( xs + DateTextSize.Width <= xmax ) && ( ys + RowHeight( 1 ) <= ymax ) )
                     {
                         if ( m_ShowAxisValues )
                         {
