@@ -1739,7 +1739,7 @@ namespace Display2DControls
 			int charWidth;
 			float allowableMaximum;
 			float signum = 1;
-			float val1, startval, lowval;
+			float span, startval, lowval;
 			float valuef, absValue, value1, fixedSigD, yValueNeg, labelMod, ISD, iSD, yValf, logValue;
 			float valuefFrac, lowvalFrac, startvalFrac;
 			double valuefWhole = 0, lowvalWhole = 0, startvalWhole = 0;
@@ -1784,17 +1784,17 @@ namespace Display2DControls
 				maxvalue = 1;
 			if (first > last)
 			{
-				val1 = (float)Math.Abs(first - last);
+				span = (float)Math.Abs(first - last);
 				startval = first;
 				lowval = last;
 			}
 			else
 			{
-				val1 = (float)Math.Abs(last - first);
+				span = (float)Math.Abs(last - first);
 				startval = last;
 				lowval = first;
 			}
-			c = val1/maxvalue;
+			c = span/maxvalue;
 			if(m_SigDigits == 0 && maxvalue != 1 && c < 1f)
 			{
 				c = 1f;
@@ -1828,12 +1828,12 @@ namespace Display2DControls
 			lValue1 = (float)Math.Exp(signum * (residue + nice[count]) * Math.Log(10));
 			if(signum == 1)
 			{
-				if(lValue1 > val1 && count != 0)
+				if(lValue1 > span && count != 0)
 					lValue1 = (float)Math.Exp(signum * (residue + nice[count-1]) * Math.Log(10));
 			}
 			else
 			{
-				if(lValue1 > val1 && count != 3)
+				if(lValue1 > span && count != 3)
 					lValue1 = (float)Math.Exp(signum * (residue + nice[count+1]) * Math.Log(10));
 			}
 			if(lValue1.CompareTo(0f) == 0)
@@ -2062,7 +2062,7 @@ namespace Display2DControls
 			double tmpDiv = 0;
 			int LogArgInt;
 			int i, count;
-			int count3=0;
+			int labelSpacing=0;
 			int	maxvalue = 0;
 			float allowableMaximum;
 			float signum = 1;
@@ -2077,42 +2077,42 @@ namespace Display2DControls
 			nice[3] = (float)Math.Log10(10);
 
 			maxvalue = m_Location.Y;
-			int maxvalue2 = m_Location.Y + m_Height;
+			int pixelHeight = m_Location.Y + m_Height;
 			minorTicGap = m_MinorTicHeight;
-			maxvalue2 -= m_TopMargin+ m_BottomMargin + 2*minorTicGap;
-			maxvalue2 -= maxvalue;
+			pixelHeight -= m_TopMargin+ m_BottomMargin + 2*minorTicGap;
+			pixelHeight -= maxvalue;
 
 			dc.MeasureString("Something",m_Font);
 			int tmpHeight = m_Font.Height;
-			if(maxvalue2 < (tmpHeight * 4))
+			if(pixelHeight < (tmpHeight * 4))
 			{
-				count3 = (int)(tmpHeight * 1.7);
+				labelSpacing = (int)(tmpHeight * 1.7);
 			}
 			else
 			{
-				count3 = (int)(tmpHeight * 2.5);
+				labelSpacing = (int)(tmpHeight * 2.5);
 			}
-			if(count3 < 10)
-				count3 = 10;
+			if(labelSpacing < 10)
+				labelSpacing = 10;
 			//
-			maxvalue = maxvalue2/(count3);
+			maxvalue = pixelHeight/(labelSpacing);
 			//
 			if(maxvalue <= 0)
 				maxvalue = 1;
-			float val1, startval, lowval;
+			float span, startval, lowval;
 			if (nfStart > nfEnd)
 			{
-				val1 = (float)Math.Abs(nfStart - nfEnd);
+				span = (float)Math.Abs(nfStart - nfEnd);
 				startval = nfStart;
 				lowval = nfEnd;
 			}
 			else
 			{
-				val1 = (float)Math.Abs(nfEnd - nfStart);
+				span = (float)Math.Abs(nfEnd - nfStart);
 				startval = nfEnd;
 				lowval = nfStart;
 			}
-			float c = val1/maxvalue; 
+			float c = span/maxvalue; 
 			if(c > 0)
 			{
 				WholeDigits = (float)Math.Log10(c);
@@ -2139,11 +2139,11 @@ namespace Display2DControls
 			lValue1 = (float)Math.Exp(signum * (residue + nice[count]) * Math.Log(10));
 			if(signum == 1)
 			{
-				if(lValue1 > val1 && count != 0)
+				if(lValue1 > span && count != 0)
 					lValue1 = (float)Math.Exp(signum * (residue + nice[count-1]) * Math.Log(10));
 			}else
 			{
-				if(lValue1 > val1 && count != 3)
+				if(lValue1 > span && count != 3)
 					lValue1 = (float)Math.Exp(signum * (residue + nice[count+1]) * Math.Log(10));
 			}
 
