@@ -3101,7 +3101,7 @@ namespace Display2DControls
         {
             if (m_FirstCurveToShow != NewValue)
             {
-                int notUsed = 0;
+                int stackIndex = 0;
                 int numToDraw = m_NumShowStackCurves;
                 int toDraw = m_CurveList.Count;
                 List<ICurveDisplayInterface> curveHolder = new List<ICurveDisplayInterface>();
@@ -3109,20 +3109,20 @@ namespace Display2DControls
                 List<bool> useArray = new List<bool>();
 
                 // Fill up holder and reset display.
-                for (notUsed = 0; notUsed < numToDraw; notUsed++)
+                for (stackIndex = 0; stackIndex < numToDraw; stackIndex++)
                 {
-                    if (notUsed < m_StackList.Count)
+                    if (stackIndex < m_StackList.Count)
                     {
-                        curveHolder.Add(m_StackList[notUsed]);
-                        if (m_CheckBoxes[notUsed].Checked == true)
+                        curveHolder.Add(m_StackList[stackIndex]);
+                        if (m_CheckBoxes[stackIndex].Checked == true)
                         {
-                            m_StackList[notUsed].Locked = true;
+                            m_StackList[stackIndex].Locked = true;
                             useArray.Add(true);
                         }
                         else
                         {
                             useArray.Add(false);
-                            m_StackList[notUsed].Locked = false;
+                            m_StackList[stackIndex].Locked = false;
                         }
                     }
                     else
@@ -3149,12 +3149,12 @@ namespace Display2DControls
                 m_StackList.Clear();
                 m_TitleControl.Clear();
 
-                for (notUsed = 0; notUsed < numToDraw; notUsed++)
+                for (stackIndex = 0; stackIndex < numToDraw; stackIndex++)
                 {
-                    if ((useArray[notUsed] == true) && (curveHolder[notUsed] != null))
+                    if ((useArray[stackIndex] == true) && (curveHolder[stackIndex] != null))
                     {
-                        m_StackList.Add(curveHolder[notUsed]);
-                        AddTitleAndSecurity(curveHolder[notUsed], TitleControl.SelectMode.DoNotChangeSelection, false);
+                        m_StackList.Add(curveHolder[stackIndex]);
+                        AddTitleAndSecurity(curveHolder[stackIndex], TitleControl.SelectMode.DoNotChangeSelection, false);
                     }
                     else
                     {
