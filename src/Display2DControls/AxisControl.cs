@@ -124,6 +124,7 @@ namespace Display2DControls
                         }
                         currentYPos += m_StackDividerSize;
                     }
+                    backGroundPen.Dispose();
 
                 }
                 else if (m_AxisType == DisplayAxisTypes.Horizontal)//We are drawn Horizantally
@@ -180,8 +181,10 @@ namespace Display2DControls
                         }
                         currentXPos += m_StackDividerSize;
                     }
+                    backGroundPen.Dispose();
                 }
             }
+            backGroundBrush.Dispose();
         }
 
         #region DESIGNER
@@ -877,6 +880,22 @@ namespace Display2DControls
             {
 		        changeService.ComponentRemoved += new ComponentEventHandler(ComponentRemoved);
 		    }
+        }
+
+        /// <summary>
+        /// Stop listening to the change service
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IComponentChangeService changeService = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+                if (changeService != null)
+                {
+                    changeService.ComponentRemoved -= new ComponentEventHandler(ComponentRemoved);
+                }
+            }
+            base.Dispose(disposing);
         }
         #endregion
 

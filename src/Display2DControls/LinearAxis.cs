@@ -179,7 +179,7 @@ namespace Display2DControls
 			}
 			if(m_AxisType == DisplayAxisTypes.datX)
 			{
-				SizeF stringSizeLocal = dc.MeasureString("10000.00",m_Font);
+				SizeF stringSizeLocal = dc.MeasureString(m_MaximumSizeText,m_Font);
 				MinimumHeight = m_LargeTic + 4;
 				if(m_ShowAxisTitle)
 				{
@@ -310,6 +310,7 @@ namespace Display2DControls
 			set
 			{
 				m_TicWidth = value;
+				m_TicPen.Dispose();
 				m_TicPen = new Pen(m_TicColor, m_TicWidth);
 				NotifyObjectChange();
 			}
@@ -323,6 +324,7 @@ namespace Display2DControls
 			set
 			{
 				m_TicColor= value;
+				m_TicPen.Dispose();
 				m_TicPen = new Pen(m_TicColor, m_TicWidth);
 				NotifyObjectChange();
 			}
@@ -336,6 +338,7 @@ namespace Display2DControls
 			set 
 			{
 				m_BackgroundColor = value;
+				m_BkgBrush.Dispose();
 				m_BkgBrush = null;
 				m_BkgBrush = new SolidBrush(m_BackgroundColor);
 				m_AxisTitle.BackgroundColor = m_BackgroundColor;
@@ -351,6 +354,7 @@ namespace Display2DControls
 			set 
 			{
 				m_TextColor = value;
+				m_TextBrush.Dispose();
 				m_TextBrush = new SolidBrush(m_TextColor);
 				m_AxisTitle.TextColor = m_TextColor;
 				NotifyObjectChange();
@@ -366,6 +370,7 @@ namespace Display2DControls
 			set 
 			{
 				m_AxisColor = value;
+				m_AxisPen.Dispose();
 				m_AxisPen = new Pen(m_AxisColor);
 				NotifyObjectChange();
 			}
@@ -860,6 +865,8 @@ namespace Display2DControls
 						{
 							dc.DrawString(Format_Exp, tmpFont, m_TextBrush, labelX- m_LabelOffset-m_MajorTicHeight ,ypos, format);
 						}
+						if(exponentFlag)
+							tmpFont.Dispose();
 
 						lastLabelCondition = false;
 						if(ascending)
@@ -890,6 +897,8 @@ namespace Display2DControls
 						}
 						labelX = xpos - (int)(dc.MeasureString(Format_SignifExp, tmpFont)).Width;
 						dc.DrawString(Format_SignifExp, tmpFont, m_TextBrush, labelX - m_LabelOffset-m_MajorTicHeight, ypos-fontAscent/2, format);
+						if(exponentFlag)
+							tmpFont.Dispose();
 					}
 
 				}
@@ -2166,7 +2175,7 @@ namespace Display2DControls
 			// Set Interval Gap between two bar/x label
 			//
 			m_LabelInterval = lValue1;
-			if(count == 1)
+			if(count == 2)// nice[2] = (float)Math.Log10(5);
 			{
 				m_MinorTics = 5;
 			}
@@ -2307,6 +2316,10 @@ namespace Display2DControls
 				{
 					components.Dispose();
 				}
+				m_TicPen.Dispose();
+				m_AxisPen.Dispose();
+				m_BkgBrush.Dispose();
+				m_TextBrush.Dispose();
 			}
 			base.Dispose( disposing );
 		}

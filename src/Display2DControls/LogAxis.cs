@@ -337,6 +337,7 @@ namespace Display2DControls
 				set
 				{
 					m_TicWidth = value;
+					m_TicPen.Dispose();
 					m_TicPen = new Pen(m_TicColor,m_TicWidth);
 					NotifyObjectChange();
 				}
@@ -351,6 +352,7 @@ namespace Display2DControls
 				set
 				{
 					m_TicColor = value;
+					m_TicPen.Dispose();
 					m_TicPen = new Pen(m_TicColor,m_TicWidth);
 					NotifyObjectChange();
 				}
@@ -366,6 +368,7 @@ namespace Display2DControls
 				set
 				{
 					m_BackgroundColor	= value;
+					m_BkgBrush.Dispose();
 					m_BkgBrush = null;
 					m_BkgBrush = new SolidBrush(m_BackgroundColor);
 					m_AxisTitle.BackgroundColor = m_BackgroundColor;
@@ -383,6 +386,7 @@ namespace Display2DControls
 				set
 				{
 					m_TextColor			= value;
+					m_TextBrush.Dispose();
 					m_TextBrush      = new SolidBrush(m_TextColor);
 					m_AxisTitle.TextColor = m_TextColor;
 					NotifyObjectChange();
@@ -399,6 +403,7 @@ namespace Display2DControls
 				set
 				{
 					m_AxisColor = value;
+					m_AxisPen.Dispose();
 					m_AxisPen  = new Pen(m_AxisColor);
 					NotifyObjectChange();
 				}
@@ -1995,6 +2000,10 @@ namespace Display2DControls
 				{
 					components.Dispose();
 				}
+				m_TicPen.Dispose();
+				m_AxisPen.Dispose();
+				m_BkgBrush.Dispose();
+				m_TextBrush.Dispose();
 			}
 			base.Dispose( disposing );
 		}

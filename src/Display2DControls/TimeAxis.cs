@@ -53,7 +53,7 @@ namespace Display2DControls
         private float m_First = 100;
         private float m_Last = 1000;
         private SizeF m_TextSize = new SizeF( 0, 0 );
-        private int MAX_NUM_TIME_INT = 32;
+        private int MAX_NUM_TIME_INT = 21;
         private int[] m_SpanInSeconds;
         private int[] m_SpanDivider;
         public TimeAxis()
@@ -213,7 +213,7 @@ namespace Display2DControls
             MinimumHeight = 3;
             if ( m_AxisType == DisplayAxisTypes.Horizontal )
             {
-                SizeF text = dc.MeasureString( "10000.00", m_Font );
+                SizeF text = dc.MeasureString( m_MaximumSizeText, m_Font );
                 MinimumHeight = m_LargeTic +  4;
                 if ( m_ShowAxisTitle )
                 {
@@ -281,6 +281,7 @@ namespace Display2DControls
             set 
             {
                 m_TicWidth = value;
+                m_TicPen.Dispose();
                 m_TicPen = new Pen( m_TicColor, m_TicWidth );
                 NotifyObjectChange();
             }
@@ -292,6 +293,7 @@ namespace Display2DControls
             set 
             {
                 m_TicColor = value;
+                m_TicPen.Dispose();
                 m_TicPen = new Pen( m_TicColor, m_TicWidth );
                 NotifyObjectChange();
             }
@@ -303,6 +305,7 @@ namespace Display2DControls
             set 
             {
                 m_BackgroundColor = value;
+                m_BkgBrush.Dispose();
                 m_BkgBrush = null;
                 m_BkgBrush = new SolidBrush( m_BackgroundColor );
                 m_AxisTitle.BackgroundColor = m_BackgroundColor;
@@ -316,6 +319,7 @@ namespace Display2DControls
             set 
             {
                 m_TextColor = value;
+                m_TextBrush.Dispose();
                 m_TextBrush = new SolidBrush( m_TextColor );
                 m_AxisTitle.TextColor = m_TextColor;
                 NotifyObjectChange();
@@ -328,6 +332,7 @@ namespace Display2DControls
             set 
             {
                 m_AxisColor = value;
+                m_AxisPen.Dispose();
                 m_AxisPen = new Pen(m_AxisColor);
                 NotifyObjectChange();
             }
@@ -645,6 +650,8 @@ namespace Display2DControls
                 {
 			        ItemTime = FirstTime.AddSeconds( ++n * TickInterval );
                 }
+                // The month labels below compare days: no day has a label yet
+                OldTickCtr = 0;
             }
 
             MajorTickCtr = n;
@@ -732,6 +739,10 @@ namespace Display2DControls
             if ( disposing && ( components != null ) )
             {
                 components.Dispose();
+                m_TicPen.Dispose();
+                m_AxisPen.Dispose();
+                m_BkgBrush.Dispose();
+                m_TextBrush.Dispose();
             }
             base.Dispose( disposing );
         }
