@@ -922,9 +922,9 @@ namespace Display2DControls
         {
             if (cea.Component == m_AxisControl.AxisFactory)
             {
+                RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["AxisFactory"]);
                 m_AxisControl.AxisFactory = null;
 
-                RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["AxisFactory"]);
                 RaiseComponentChanged(TypeDescriptor.GetProperties(Control)["AxisFactory"], cea.Component, null);
             }
         }

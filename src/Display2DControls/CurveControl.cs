@@ -223,7 +223,12 @@ namespace Display2DControls
 
         protected override void OnLoad(System.EventArgs e)
         {
+            if (m_Grafx != null)
+            {
+                m_Grafx.Dispose();
+            }
             m_Grafx = this.CreateGraphics();
+            base.OnLoad(e);
         }
 
         protected override void OnMove(EventArgs e)
@@ -271,7 +276,7 @@ namespace Display2DControls
                             }
                         }
 
-                        m_TitleControl.SetSelected(index, true, TitleControl.SelectMode.SelectNew);
+                        m_TitleControl.SetSelected(m_TitleControl.GetIndexByCurve(m_CurveList[index]), true, TitleControl.SelectMode.SelectNew);
                         UpdateSelectedCurve(index, true);
                         this.Refresh();
                     }
@@ -364,6 +369,10 @@ namespace Display2DControls
 
         public void ChangeMouseWheel(MouseEventArgs e)
         {
+            if (m_Grafx != null)
+            {
+                m_Grafx.Dispose();
+            }
             m_Grafx = this.CreateGraphics();
 
             if (m_Stack == true)
@@ -421,6 +430,10 @@ namespace Display2DControls
             // If bitmaps are not big enough, make new ones
             if ((this.Width > 0) && (this.Height > 0))
             {
+                foreach (Bitmap old in m_BitmapList)
+                {
+                    old.Dispose();
+                }
                 m_BitmapList.Clear();
                 Bitmap temp = null;
                 for (int i = 0; i < m_NumBitmaps; i++)
@@ -471,6 +484,7 @@ namespace Display2DControls
                 Graphics tossGrafx = Graphics.FromImage(m_BitmapList[m_BitmapIndex]);
                 tossGrafx.FillRectangle(m_BkgBrush, 0, 0, Width, Height);
                 Draw(tossGrafx, true, true);
+                tossGrafx.Dispose();
 
                 // Finally, draw bitmap onto screen, using the display bitmap.
                 Grafx.DrawImage(m_BitmapList[m_BitmapIndex], 0, 0);
@@ -1033,6 +1047,10 @@ namespace Display2DControls
             int index = 0;
             int toCount = m_CurveList.Count;
             int totalWidth = 0;
+            if (m_Grafx != null)
+            {
+                m_Grafx.Dispose();
+            }
             m_Grafx = this.CreateGraphics();
 
             if (vScrollBarCurves.Visible == true)
@@ -1982,6 +2000,7 @@ namespace Display2DControls
                                     minArr[j] = y;
                                 }
                             }
+                            pen.Dispose();
                         }
                         loopIndex += delta;
                     }
@@ -2440,6 +2459,10 @@ namespace Display2DControls
             m_MouseChangedSelection = false;
             if (e.Button == MouseButtons.Left)
             {
+                if (m_Grafx != null)
+                {
+                    m_Grafx.Dispose();
+                }
                 m_Grafx = this.CreateGraphics();
 
                 m_EditMetaDataControl = null;
@@ -3256,6 +3279,10 @@ namespace Display2DControls
 
         private void UpdateSelectedCurve(int SelectedCurveIndex, bool SingleSelection, bool SelectState)
         {
+            if (m_Grafx != null)
+            {
+                m_Grafx.Dispose();
+            }
             m_Grafx = this.CreateGraphics();
 
             if (SelectedCurveIndex >= 0)
@@ -3877,6 +3904,10 @@ namespace Display2DControls
                             int adds = dui.AddPointsToImage();
                             if (adds >= 0)
                             {
+                                if (m_Grafx != null)
+                                {
+                                    m_Grafx.Dispose();
+                                }
                                 m_Grafx = this.CreateGraphics();
                                 dui.DrawNewPoints(m_Grafx, adds);
                             }
@@ -3998,7 +4029,7 @@ namespace Display2DControls
 
                 int start = 0;
                 if ((m_StackList != null) && (m_StackList.Count > 0) &&
-                    (m_StackList.Count > m_NumShowStackCurves))
+                    (m_CurveList.Count > m_NumShowStackCurves) && m_CurveList.Contains(m_StackList[0]))
                 {
                     for (; start < m_CurveList.Count; start++)
                     {
@@ -4449,7 +4480,7 @@ namespace Display2DControls
 
                         if ((m_Stack == true) && (m_StackList.Contains(removeThis) == true))
                         {
-                            oldCurveIndex = GetTrueIndex(titleIndex);
+                            oldCurveIndex = GetTrueIndex(m_CurveList.IndexOf(removeThis));
                             oldIsInStack = true;
                         }
 

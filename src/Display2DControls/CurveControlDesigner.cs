@@ -37,6 +37,20 @@ namespace Display2DControls
             }
         }
 
+        protected override void Dispose(bool disposing) {
+            if (disposing && m_CurveControl != null) {
+                m_CurveControl.OnChangeCurveComponentHandler -= new CurveControl.ChangeCurveComponentHandler(m_CurveControl_OnChangeCurveComponentHandler);
+                m_CurveControl.OnChangeXAxisHandler -= new CurveControl.ChangeXAxisHandler(m_CurveControl_OnChangeXAxisHandler);
+                m_CurveControl.OnChangeYAxisHandler -= new CurveControl.ChangeYAxisHandler(m_CurveControl_OnChangeYAxisHandler);
+
+                IComponentChangeService iCchangeSvc = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+                if (iCchangeSvc != null) {
+                    iCchangeSvc.ComponentRemoved -= new ComponentEventHandler(ComponentRemoved);
+                }
+            }
+            base.Dispose(disposing);
+        }
+
         public override DesignerVerbCollection Verbs {
             get {
                 if (verbs == null) {
@@ -48,18 +62,18 @@ namespace Display2DControls
 
         void ComponentRemoved(object sender, ComponentEventArgs cea) {
             if (cea.Component == m_CurveControl.CurveFactory) {
-                this.m_CurveControl.CurveFactory = null;
                 this.RaiseComponentChanging(TypeDescriptor.GetProperties(this.Control)["CurveFactory"]);
+                this.m_CurveControl.CurveFactory = null;
                 this.RaiseComponentChanged(TypeDescriptor.GetProperties(this.Control)["CurveFactory"], cea.Component, null);
             }
             if (cea.Component == m_CurveControl.XAxis) {
-                this.m_CurveControl.XAxis = null;
                 this.RaiseComponentChanging(TypeDescriptor.GetProperties(this.Control)["XAxis"]);
+                this.m_CurveControl.XAxis = null;
                 this.RaiseComponentChanged(TypeDescriptor.GetProperties(this.Control)["XAxis"], cea.Component, null);
             }
             if (cea.Component == m_CurveControl.YAxis) {
-                this.m_CurveControl.YAxis = null;
                 this.RaiseComponentChanging(TypeDescriptor.GetProperties(this.Control)["YAxis"]);
+                this.m_CurveControl.YAxis = null;
                 this.RaiseComponentChanged(TypeDescriptor.GetProperties(this.Control)["YAxis"], cea.Component, null);
             }
         }

@@ -83,6 +83,7 @@ namespace Display2DControls
             {
                 m_CurveColor = Color.FromArgb(255, m_CurveColor);
             }
+            m_CurveColorPen.Dispose();
             m_CurveColorPen = new Pen(m_CurveColor, m_CurveHandler.LineThickness);
         }
 		#region IDisplayObjectInterface Members
@@ -177,7 +178,7 @@ namespace Display2DControls
 			{
 				GetMinMaxInRange (out m_TopValue, out m_BottomValue);
 				ValidateRange (ref m_TopValue, ref m_BottomValue);
-				if (BasicMathTools.Compare (m_TopValue, m_BottomValue, 1E-10))
+				if (BasicMathTools.Compare (m_TopValue, m_BottomValue, 1E-10) || m_TopValue < m_BottomValue)
 				{
 					m_BottomValue = BottomValue;
 					m_TopValue = TopValue;
@@ -200,8 +201,16 @@ namespace Display2DControls
 			m_RightValue = RightValue;
 			if (m_AutoFullScale)
 			{
+				double TopValue = m_TopValue;
+				double BottomValue = m_BottomValue;
 				GetMinMaxInRange (out m_TopValue, out m_BottomValue);
 				ValidateRange (ref m_TopValue, ref m_BottomValue);
+				// No point in the X range: keep the Y range
+				if (m_TopValue < m_BottomValue)
+				{
+					m_BottomValue = BottomValue;
+					m_TopValue = TopValue;
+				}
 			}
 			return Success;
 		}
@@ -412,6 +421,8 @@ namespace Display2DControls
 			set
 			{
 				m_CurveHandler.LineThickness = value;
+				m_CurveColorPen.Dispose();
+				m_SelectedColorPen.Dispose();
 				m_CurveColorPen = new Pen (m_CurveColor, m_CurveHandler.LineThickness);
 				m_SelectedColorPen = new Pen (m_SelectedColor, m_CurveHandler.LineThickness);
 			}
@@ -426,6 +437,7 @@ namespace Display2DControls
 			set
 			{
 				m_CurveColor = value;
+				m_CurveColorPen.Dispose();
 				m_CurveColorPen = new Pen (m_CurveColor, m_CurveHandler.LineThickness);
 				FadeTheCurrentColor ();
 			}
@@ -440,6 +452,7 @@ namespace Display2DControls
 			set
 			{
 				m_SelectedColor = value;
+				m_SelectedColorPen.Dispose();
 				m_SelectedColorPen = new Pen (m_SelectedColor, m_CurveHandler.LineThickness);
 			}
 		}
@@ -927,6 +940,8 @@ namespace Display2DControls
 				{
 					components.Dispose();
 				}
+				m_CurveColorPen.Dispose();
+				m_SelectedColorPen.Dispose();
 			}
 			base.Dispose( disposing );
 		}
