@@ -233,7 +233,7 @@ namespace Display2DControls
             Rectangle rectangle = new Rectangle(e.Bounds.Left, e.Bounds.Top, 
                 e.Bounds.Width, e.Bounds.Height);
 
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(Color.Transparent), rectangle);
+            e.Graphics.FillRectangle(Brushes.Transparent, rectangle);
 
             int offset = e.Bounds.X;
             if (m_ShowGlyph)
@@ -263,6 +263,7 @@ namespace Display2DControls
                                                                 e.Bounds.Width,
                                                                 e.Bounds.Height));
             }
+            brush.Dispose();
         }
 
         private void TitleComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -584,6 +585,11 @@ namespace Display2DControls
                             {
                                 dc.DrawString(item.m_ToolTip, tempFont, brush, titleOffset + m_Indent, offsetY + font_height, StringFormat.GenericDefault);
                                 offsetY += this.CalculateTitleHeight(font_height, item.m_ToolTip);
+                            }
+                            brush.Dispose();
+                            if (item.m_Hidden)
+                            {
+                                tempFont.Dispose();
                             }
                             counter++;
 
