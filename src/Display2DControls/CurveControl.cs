@@ -223,12 +223,20 @@ namespace Display2DControls
 
         protected override void OnLoad(System.EventArgs e)
         {
+            RenewGrafx();
+            base.OnLoad(e);
+        }
+
+        /// <summary>
+        /// Disposes the control's Graphics object and makes a new one.
+        /// </summary>
+        private void RenewGrafx()
+        {
             if (m_Grafx != null)
             {
                 m_Grafx.Dispose();
             }
             m_Grafx = this.CreateGraphics();
-            base.OnLoad(e);
         }
 
         protected override void OnMove(EventArgs e)
@@ -369,11 +377,7 @@ namespace Display2DControls
 
         public void ChangeMouseWheel(MouseEventArgs e)
         {
-            if (m_Grafx != null)
-            {
-                m_Grafx.Dispose();
-            }
-            m_Grafx = this.CreateGraphics();
+            RenewGrafx();
 
             if (m_Stack == true)
             {
@@ -1047,11 +1051,7 @@ namespace Display2DControls
             int index = 0;
             int toCount = m_CurveList.Count;
             int totalWidth = 0;
-            if (m_Grafx != null)
-            {
-                m_Grafx.Dispose();
-            }
-            m_Grafx = this.CreateGraphics();
+            RenewGrafx();
 
             if (vScrollBarCurves.Visible == true)
             {
@@ -2459,11 +2459,7 @@ namespace Display2DControls
             m_MouseChangedSelection = false;
             if (e.Button == MouseButtons.Left)
             {
-                if (m_Grafx != null)
-                {
-                    m_Grafx.Dispose();
-                }
-                m_Grafx = this.CreateGraphics();
+                RenewGrafx();
 
                 m_EditMetaDataControl = null;
                 List<ICurveDisplayInterface> curveList = null;
@@ -3279,11 +3275,7 @@ namespace Display2DControls
 
         private void UpdateSelectedCurve(int SelectedCurveIndex, bool SingleSelection, bool SelectState)
         {
-            if (m_Grafx != null)
-            {
-                m_Grafx.Dispose();
-            }
-            m_Grafx = this.CreateGraphics();
+            RenewGrafx();
 
             if (SelectedCurveIndex >= 0)
             {
@@ -3904,11 +3896,7 @@ namespace Display2DControls
                             int adds = dui.AddPointsToImage();
                             if (adds >= 0)
                             {
-                                if (m_Grafx != null)
-                                {
-                                    m_Grafx.Dispose();
-                                }
-                                m_Grafx = this.CreateGraphics();
+                                RenewGrafx();
                                 dui.DrawNewPoints(m_Grafx, adds);
                             }
                         }
